@@ -1,0 +1,18 @@
+using SQLite;
+
+namespace ShogiExplorer.Data.Database
+{
+    /// <summary>
+    /// Tag categories; explicit values fix each member's stored integer.
+    /// </summary>
+    public enum TagType
+    {
+        /// <summary>
+        /// Zero is the default for unset values.
+        /// </summary>
+        Other = 0,
+        Strategy = 1,
+        Castle = 2,
+        Opening = 3
+    }
+}
