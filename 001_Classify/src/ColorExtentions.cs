@@ -7,5 +7,10 @@ namespace Classify
         /// (Color)0.
         /// </summary>
         public static Color Opp(this Color color) { return color ^ Color.White; }
+
+        /// <summary>
+        /// 駒に OR する先後のフラグ (後手なら WhiteFlag)。
+        /// </summary>
+        public static Piece PieceFlagFromColor(this Color color) { return color == Color.White ? Piece.WhiteFlag : Piece.NoPiece; }
     }
 }

@@ -52,7 +52,7 @@ namespace Classify
         {
             From = (Square)0;
             To = (Square)0;
-            Piece = side == Color.Black ? Piece.BlackKing : Piece.WhiteKing;
+            Piece = side == Color.Black ? Piece.BKing : Piece.WKing;
             CapturePiece = Piece.NoPiece;
             MoveFlag = flag;
         }

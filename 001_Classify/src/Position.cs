@@ -157,8 +157,8 @@ namespace Classify
                 int file1 = 0;
                 for (; file1 < 4; file1++, file0--)
                 {
-                    var sq1 = (int)Square.MakeSquare(file1, rank);
-                    var sq2 = (int)Square.MakeSquare(file0, rank);
+                    var sq1 = (int)SquareExtensions.MakeSquare(file1, rank);
+                    var sq2 = (int)SquareExtensions.MakeSquare(file0, rank);
                     var p = this.board[sq1];
                     this.board[sq1] = this.board[sq2];
                     this.board[sq2] = p;
@@ -425,7 +425,7 @@ namespace Classify
 
             for (var sq = Square.Square91; sq < Square.Null; ++sq)
             {
-                this.board[sq.Value] = Piece.NoPiece;
+                this.board[(int)sq] = Piece.NoPiece;
             }
 
             this.whiteKingPos = Square.Square51;

@@ -3,7 +3,7 @@ namespace Classify
     /// <summary>
     /// マスの番号
     /// </summary>
-    public enum SQ : byte
+    public enum Square : byte
     {
         /// <summary>
         /// Index is row * 9 + column, starting at file 9 rank 1, which matches the order of the
@@ -19,6 +19,24 @@ namespace Classify
         SQ98, SQ88, SQ78, SQ68, SQ58, SQ48, SQ38, SQ28, SQ18,
         SQ99, SQ89, SQ79, SQ69, SQ59, SQ49, SQ39, SQ29, SQ19,
         NumberOfSquare = 9 * 9,
+        // The names the callers use for the same squares
+        Square91 = SQ91, Square81 = SQ81, Square71 = SQ71, Square61 = SQ61, Square51 = SQ51,
+        Square41 = SQ41, Square31 = SQ31, Square21 = SQ21, Square11 = SQ11, Square82 = SQ82,
+        Square22 = SQ22, Square93 = SQ93, Square13 = SQ13, Square97 = SQ97, Square17 = SQ17,
+        Square88 = SQ88, Square28 = SQ28, Square99 = SQ99, Square89 = SQ89, Square79 = SQ79,
+        Square69 = SQ69, Square59 = SQ59, Square49 = SQ49, Square39 = SQ39, Square29 = SQ29,
+        Square19 = SQ19,
+        SQ_91 = SQ91, SQ_62 = SQ62, SQ_52 = SQ52, SQ_42 = SQ42, SQ_32 = SQ32, SQ_22 = SQ22,
+        SQ_88 = SQ88, SQ_78 = SQ78, SQ_68 = SQ68, SQ_58 = SQ58, SQ_48 = SQ48,
+        S6一 = SQ61, S5一 = SQ51, S4一 = SQ41, S3一 = SQ31, S8二 = SQ82, S4二 = SQ42, S2二 = SQ22,
+        S8三 = SQ83, S7三 = SQ73, S5三 = SQ53, S3三 = SQ33, S8四 = SQ84, S7四 = SQ74, S6四 = SQ64,
+        S3四 = SQ34, S2四 = SQ24, S8六 = SQ86, S7六 = SQ76, S4六 = SQ46, S3六 = SQ36, S2六 = SQ26,
+        S7七 = SQ77, S5七 = SQ57, S3七 = SQ37, S2七 = SQ27, S8八 = SQ88, S6八 = SQ68, S2八 = SQ28,
+        S7九 = SQ79, S5九 = SQ59,
+        /// <summary>
+        /// Off the board: the value Position.SearchPiece answers for an absent piece.
+        /// </summary>
+        Nb = NumberOfSquare, Null = NumberOfSquare, ERROR = NumberOfSquare, SquareNum = NumberOfSquare,
         /// <summary>
         /// Alias for square 91, used as the default value.
         /// </summary>

@@ -451,7 +451,7 @@ namespace Classify
         }
 
         /// <summary>
-        /// The group check must pass first. An item with FunctionNo なし, or with a number that has
+        /// The group check must pass first. An item with FunctionNo None, or with a number that has
         /// no registered function, then counts as a match.
         /// </summary>
         bool CheckFunc(SStrategyItem item, StrategyGroup bgroup, StrategyGroup wgroup, Position pos)
@@ -463,7 +463,7 @@ namespace Classify
                     return false;
                 }
             }
-            return item.FunctionNo == FunctionNo.なし || this.funcTable.ContainsKey(item.FunctionNo) == false
+            return item.FunctionNo == FunctionNo.None || this.funcTable.ContainsKey(item.FunctionNo) == false
                 || this.funcTable[item.FunctionNo](item, bgroup, wgroup, pos);
         }
 

@@ -275,12 +275,12 @@ namespace Classify
                 data.Opening = whiteGroupType.ToStr();
             }
             else if (!(blackGroupType.HasMiddleGroup(StrategyGroupType.相居飛車) || blackGroupType.HasMiddleGroup(StrategyGroupType.対振り飛車))
-                     && blackGroupType.Type != StrategyGroupType.None)
+                     && blackGroupType.Type != StrategyGroupType.未設定)
             {
                 data.Opening = blackGroupType.ToStr();
             }
             else if (!(whiteGroupType.HasMiddleGroup(StrategyGroupType.相居飛車) || whiteGroupType.HasMiddleGroup(StrategyGroupType.対振り飛車))
-                     && whiteGroupType.Type != StrategyGroupType.None)
+                     && whiteGroupType.Type != StrategyGroupType.未設定)
             {
                 data.Opening = whiteGroupType.ToStr();
             }
@@ -514,12 +514,12 @@ namespace Classify
                 data.Opening = whiteGroupType.ToStr();
             }
             else if (!(blackGroupType.HasMiddleGroup(StrategyGroupType.相居飛車) || blackGroupType.HasMiddleGroup(StrategyGroupType.対振り飛車))
-                     && blackGroupType.Type != StrategyGroupType.None)
+                     && blackGroupType.Type != StrategyGroupType.未設定)
             {
                 data.Opening = blackGroupType.ToStr();
             }
             else if (!(whiteGroupType.HasMiddleGroup(StrategyGroupType.相居飛車) || whiteGroupType.HasMiddleGroup(StrategyGroupType.対振り飛車))
-                     && whiteGroupType.Type != StrategyGroupType.None)
+                     && whiteGroupType.Type != StrategyGroupType.未設定)
             {
                 data.Opening = whiteGroupType.ToStr();
             }
@@ -538,10 +538,10 @@ namespace Classify
                 dicStrategy2.Add(item.Value.Item.Name, false);
             }
 
-            // Name is used here where the old path uses ToStr(), and None is excluded as well as
+            // Name is used here where the old path uses ToStr(), and 未設定 is excluded as well as
             // その他.
             string opening = blackGroupType.Name;
-            if (blackGroupType.Type != StrategyGroupType.その他 && blackGroupType.Type != StrategyGroupType.None && !dicStrategy.ContainsKey(opening))
+            if (blackGroupType.Type != StrategyGroupType.その他 && blackGroupType.Type != StrategyGroupType.未設定 && !dicStrategy.ContainsKey(opening))
             {
                 data.BlackOpening = opening;
                 dicStrategy.Add(opening, false);
@@ -565,7 +565,7 @@ namespace Classify
             }
 
             opening = whiteGroupType.Name;
-            if (whiteGroupType.Type != StrategyGroupType.その他 && whiteGroupType.Type != StrategyGroupType.None && !dicStrategy2.ContainsKey(opening))
+            if (whiteGroupType.Type != StrategyGroupType.その他 && whiteGroupType.Type != StrategyGroupType.未設定 && !dicStrategy2.ContainsKey(opening))
             {
                 data.WhiteOpening = opening;
                 dicStrategy2.Add(opening, false);

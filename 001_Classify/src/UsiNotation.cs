@@ -334,7 +334,7 @@ namespace Classify
                         ret.MoveFlag = MoveFlag.None;
                         return ret;
                     }
-                    ret.To = Square.MakeSquare(file, rank);
+                    ret.To = SquareExtensions.MakeSquare(file, rank);
                 }
                 else
                 {   // 指し手表現 7g7f
@@ -343,7 +343,7 @@ namespace Classify
                     int rank = RankFromChar(str[1]);
                     // The from square is not range-checked; only the destination is checked before
                     // the move is rejected.
-                    ret.From = Square.MakeSquare(file, rank);
+                    ret.From = SquareExtensions.MakeSquare(file, rank);
                     file = FileFromChar(str[2]);
                     rank = RankFromChar(str[3]);
                     if (file < 0 || rank < 0)
@@ -351,7 +351,7 @@ namespace Classify
                         ret.MoveFlag = MoveFlag.None;
                         return ret;
                     }
-                    ret.To = Square.MakeSquare(file, rank);
+                    ret.To = SquareExtensions.MakeSquare(file, rank);
                     // The piece and the captured piece are read from the current board, so the
                     // position must be at the state just before this move.
                     ret.Piece = position.Board[(int)ret.From];
@@ -587,7 +587,7 @@ namespace Classify
             {
                 // Digits 1 to 9 are files; any other character gives -1, which callers treat as
                 // invalid.
-                ret = Square.FileFromSuji(ch - '0');
+                ret = SquareExtensions.FileFromSuji(ch - '0');
             }
 
             return ret;
@@ -601,7 +601,7 @@ namespace Classify
             int ret = -1;
             if (ch >= 'a' && ch <= 'i')
             {
-                ret = Square.RankFromDan(ch - 'a' + 1);
+                ret = SquareExtensions.RankFromDan(ch - 'a' + 1);
             }
 
             return ret;
