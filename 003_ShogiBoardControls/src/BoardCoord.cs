@@ -242,14 +242,14 @@ namespace ShogiBoard.Controls
 		{
 			int posx, posy;
 
-			// The right stand holds White's hand normally and Black's when reversed.
+			// The right stand holds Black's hand normally and White's when reversed.
 			if(reverse == (piece.ColorOf() == PlayerColor.White))
 			{
 				posy = pieceStandRightRect.Y;
 				posx = pieceStandRightRect.X;
 				int w = squareSize.Width;
 				int h = squareSize.Height;
-				Piece pt = reverse ? Piece.BFU : Piece.WKY;
+				Piece pt = reverse ? Piece.WHI : Piece.BHI;
 				// 7種類まで一列に並ぶため
 				const int MaxPieceTypeCount = 7;
 				for(int i = 0; i < MaxPieceTypeCount; i++)
@@ -260,8 +260,8 @@ namespace ShogiBoard.Controls
 					}
 					posx += w;
 					// A 78-wide stand cannot fit two 62-wide slots (62+62 >= 78). So every step
-					// wraps, giving one column of up to 7 slots: 7*68 = 476 high. The right stand
-					// fills downward from its top; the left one fills upward from its bottom.
+					// wraps, giving one column of up to 7 slots: 7*68 = 476 high. Both stands
+					// fill downward from their top, as DrawPieceStandRight/Left draw them.
 					if(posx + squareSize.Width >= pieceStandRightRect.Right)
 					{
 						posx = pieceStandRightRect.X;
@@ -273,10 +273,10 @@ namespace ShogiBoard.Controls
 			else
 			{
 				posx = pieceStandLeftRect.X;
-				posy = pieceStandLeftRect.Y + pieceStandLeftRect.Height - squareSize.Height;
+				posy = pieceStandLeftRect.Y;
 				int w = squareSize.Width;
 				int h = squareSize.Height;
-				Piece pt = reverse ? Piece.WKY : Piece.BFU;
+				Piece pt = reverse ? Piece.BFU : Piece.WFU;
 				const int MaxPieceTypeCount = 7;
 				for (int i = 0; i < MaxPieceTypeCount; i++)
 				{
@@ -288,9 +288,9 @@ namespace ShogiBoard.Controls
 					if (posx + squareSize.Width >= pieceStandLeftRect.X + pieceStandLeftRect.Width)
 					{
 						posx = pieceStandLeftRect.X;
-						posy -= h;
+						posy += h;
 					}
-					--pt;
+					++pt;
 				}
 			}
 

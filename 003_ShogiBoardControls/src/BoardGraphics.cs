@@ -70,7 +70,7 @@ namespace ShogiBoard.Controls
             GL.Enable(EnableCap.Blend);
             // Standard alpha blending, so texture and colour alpha decide how much of what is
             // behind shows through.
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
             // GL_TEXTURE_2D 有効にしないと 線とか引けない
             GL.Enable(EnableCap.Texture2D);
             // ついでに設定

@@ -396,9 +396,9 @@ namespace ShogiBoard.Controls
 		[Browsable(false)]
 		public bool IsAnimation
 		{
-			// True whenever the speed is not Instant, even when nothing is moving;
+			// True whenever the speed is not Off, even when nothing is moving;
 			// pieceAnime.IsAnimation() tells whether a move is in flight.
-			get { return pieceMoveSpeed != AnimeSpeed.Instant; }
+			get { return pieceMoveSpeed != AnimeSpeed.Off; }
 		}
 
 		/// <summary>
@@ -416,9 +416,9 @@ namespace ShogiBoard.Controls
 
 					pieceAnime.SetAnimaSpeed(value);
 
-					if (value == AnimeSpeed.Instant)
+					if (value == AnimeSpeed.Off)
 					{
-						// Switching to Instant ends any move in flight and shows the notation
+						// Switching to Off ends any move in flight and shows the notation
 						// position at once.
 						pieceAnimaStop();
 						position = (SPosition)notation.Position.Clone();
