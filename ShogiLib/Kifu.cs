@@ -872,15 +872,26 @@ namespace ShogiLib
                 var type = line.Contains("中断") ? MoveType.Stop
                     : line.Contains("千日手") ? MoveType.Repetition
                     : line.Contains("持将棋") ? MoveType.Jishogi
-                    : line.Contains("切れ") ? MoveType.TimeUp
-                    : line.Contains("反則勝ち") ? MoveType.IllegalAction
-                    : line.Contains("反則負け") ? MoveType.IllegalMove
-                    : line.Contains("入玉") || line.Contains("宣言") ? MoveType.Nyugyoku
                     : line.Contains("不詰") ? MoveType.NoMate
                     : line.Contains("引き分け") ? MoveType.Draw
                     : line.Contains("詰み") ? MoveType.Mate
-                    : line.Contains("勝ち") ? MoveType.Resign
                     : 0;
+                if (type == 0 && (line.Contains("勝ち") || line.Contains("負け")))
+                {
+                    // 勝者が手番なら直前の手の反則か入玉宣言、そうでなければ手番の負け
+                    var turn = notation.Position.Turn;
+                    var named = line.Contains("後手") || line.Contains("上手") ? PlayerColor.White : PlayerColor.Black;
+                    var winner = line.Contains("負け") ? named.Opp() : named;
+                    if (winner == turn)
+                    {
+                        type = line.Contains("入玉") || line.Contains("宣言") ? MoveType.Nyugyoku : MoveType.IllegalAction;
+                    }
+                    else
+                    {
+                        type = line.Contains("切れ") ? MoveType.TimeUp : line.Contains("反則") ? MoveType.IllegalMove : MoveType.Resign;
+                    }
+                }
+
                 if (type != 0)
                 {
                     AddResult(type);
