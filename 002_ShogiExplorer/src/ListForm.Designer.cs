@@ -390,7 +390,7 @@ namespace ShogiExplorer
             // 
             this.shogiBoard.ArrowAdapter = null;
             this.shogiBoard.BackColor = System.Drawing.SystemColors.Control;
-            this.shogiBoard.BoardMode = ShogiBoard.Controls.ShogiBoardMode.Normal;
+            this.shogiBoard.BoardMode = ShogiBoard.Controls.ShogiBoardMode.NORMAL;
             this.shogiBoard.ContextMenuStrip = this.boardMenuStrip;
             this.shogiBoard.Dock = System.Windows.Forms.DockStyle.Fill;
             this.shogiBoard.Location = new System.Drawing.Point(0, 0);

@@ -7,7 +7,6 @@ using ShogiExplorer.Domain;
 using ShogiExplorer.Presenters;
 using ShogiExplorer.Properties;
 using ShogiExplorer.Setting;
-using ShogiExplorer.Setting.Settings;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -101,7 +100,7 @@ namespace ShogiExplorer
         {
             // When the preview is hidden, notation events are ignored. DispPreview rebinds the
             // notation when the preview is shown again.
-            if (AppSettings.DispPreview)
+            if (Settings.AppSettings.DispPreview)
             {
                 // Only a new or re-initialised notation needs the board and move list rebound to
                 // the presenter's object; other events reuse the one already bound.
@@ -389,7 +388,7 @@ namespace ShogiExplorer
                 return;
             }
 
-            using (var dlg = new StatsDialog2())
+            using (var dlg = new StatsDialog())
             {
                 dlg.Data = presenter.KifuData;
                 dlg.UpdateStyle(Style, ThemeComponent);
@@ -680,30 +679,30 @@ namespace ShogiExplorer
             // The width is the owner's width, or the saved window width, minus the saved splitter
             // distance. For example, an owner of 1200 with a distance of 300 gives 900.
             // Non-positive results keep the designer size.
-            int width = Owner != null ? Owner.Width : AppSettings.WindowWidth;
-            width -= AppSettings.VSplitterDistance;
-            if (width > 0 && AppSettings.WindowHeight > 0)
+            int width = Owner != null ? Owner.Width : Settings.AppSettings.WindowWidth;
+            width -= Settings.AppSettings.VSplitterDistance;
+            if (width > 0 && Settings.AppSettings.WindowHeight > 0)
             {
                 Width = width;
-                Height = AppSettings.WindowHeight;
+                Height = Settings.AppSettings.WindowHeight;
             }
 
             // Zero or negative saved distances mean no saved value, so the designer defaults are
             // kept.
-            if (AppSettings.RightSplitterDistance > 0)
+            if (Settings.AppSettings.RightSplitterDistance > 0)
             {
-                splitContainer1.SplitterDistance = AppSettings.RightSplitterDistance;
+                splitContainer1.SplitterDistance = Settings.AppSettings.RightSplitterDistance;
             }
-            if (AppSettings.PreviewSplitterDistance > 0)
+            if (Settings.AppSettings.PreviewSplitterDistance > 0)
             {
-                previewSplitter.SplitterDistance = AppSettings.PreviewSplitterDistance;
+                previewSplitter.SplitterDistance = Settings.AppSettings.PreviewSplitterDistance;
             }
 
-            DispPreview(AppSettings.DispPreview);
+            DispPreview(Settings.AppSettings.DispPreview);
             // Index 0 exists because the designer adds one splitter position.
-            if (AppSettings.KifuListViewSplitterPosition > 0)
+            if (Settings.AppSettings.KifuListViewSplitterPosition > 0)
             {
-                kifuListView.SplitterPosition[0] = AppSettings.KifuListViewSplitterPosition;
+                kifuListView.SplitterPosition[0] = Settings.AppSettings.KifuListViewSplitterPosition;
             }
         }
         #endregion
@@ -795,26 +794,26 @@ namespace ShogiExplorer
                     // ToHead with 0 jumps to the start, and ToHead with -1 jumps to the end.
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.ToHead, 0));
                     break;
-                case ControlPanelCommand.Fast_Reverse:
+                case ControlPanelCommand.Rewind:
                     // The fast buttons step 10 moves at a time; the plain buttons step one.
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Prev, 10));
                     break;
-                case ControlPanelCommand.Reverse:
+                case ControlPanelCommand.Prev:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Prev));
                     break;
-                case ControlPanelCommand.Play:
+                case ControlPanelCommand.Next:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Next));
                     break;
-                case ControlPanelCommand.Fast_Play:
+                case ControlPanelCommand.Forward:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Next, 10));
                     break;
-                case ControlPanelCommand.Final:
+                case ControlPanelCommand.Last:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.ToHead, -1));
                     break;
-                case ControlPanelCommand.Reverse_Board:
+                case ControlPanelCommand.Reverse:
                     shogiBoard.Reverse = !shogiBoard.Reverse;
                     break;
-                case ControlPanelCommand.Reverse_Play:
+                case ControlPanelCommand.Play:
                     // Reverse_Play toggles playback. The presenter reports the new state through
                     // NotifyPlayStateChanged.
                     presenter.PlayStartStop();

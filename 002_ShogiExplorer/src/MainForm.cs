@@ -759,16 +759,16 @@ namespace ShogiExplorer
                     // stands for the first move.
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Jump, 0));
                     break;
-                case ControlPanelCommand.Back10:
+                case ControlPanelCommand.Rewind:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Prev, 10));
                     break;
-                case ControlPanelCommand.Back:
+                case ControlPanelCommand.Prev:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Prev));
                     break;
-                case ControlPanelCommand.Forward:
+                case ControlPanelCommand.Next:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Next));
                     break;
-                case ControlPanelCommand.Forward10:
+                case ControlPanelCommand.Forward:
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Next, 10));
                     break;
                 case ControlPanelCommand.Last:
@@ -825,7 +825,7 @@ namespace ShogiExplorer
         }
         private void テストフォームToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            TestForm form = new TestForm();
+            TestDialog form = new TestDialog();
             form.Show();
         }
         private void sortButton_Click(object sender, EventArgs e)

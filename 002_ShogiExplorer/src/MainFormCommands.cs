@@ -398,7 +398,7 @@ namespace ShogiExplorer
         {
             using (MyMessageBox dlg = new MyMessageBox(string.Format(Resources.confirmFavoriteDelete_Text, presenter.FileMange.CurrentNode.DisplayName), Resources.confirm_Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
             {
-                dlg.YesButtonText = Resources.exclude_Text;
+                dlg.OkButtonText = Resources.exclude_Text;
                 dlg.UpdateStyle(this.Style, ThemeComponent);
                 if (dlg.ShowDialog(this) != DialogResult.OK)
                 {
@@ -592,7 +592,7 @@ namespace ShogiExplorer
                 MyMessageBox.Show(this,Resources.fileProcessing_Text, Resources.notice_Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            using(StatsDialog2 dlg=new StatsDialog2())
+            using(StatsDialog dlg=new StatsDialog())
             {
                 dlg.UpdateStyle(this.Style, ThemeComponent);
                 dlg.Data = presenter.FileMange.KifuList;

@@ -7,7 +7,7 @@ namespace ShogiExplorer.Controls
     /// Owner-drawn list view whose last column stretches to fill the control, with header colours
     /// taken from the style and theme.
     /// </summary>
-    class StyledListView : ListView, IMyStyle
+    public class StyledListView : ListView, IMyStyle
     {
         private MyStyle mystyle;
         Color headerForeColor = ThemeColor.LightControlForeColor;

@@ -231,7 +231,7 @@ namespace ShogiExplorer.Dialogs {
             }
 
             param.ResultCond = (ResultCondition)resultConditionComboBox.SelectedIndex;
-            param.Result = resultComboBox.Text;
+            param.Result = (resultComboBox.SelectedIndex == 0) ? string.Empty : resultComboBox.Text;
             param.MaxMoves = (int)maxMovesNud.Value;
 
 
@@ -1226,7 +1226,7 @@ namespace ShogiExplorer.Dialogs {
             | System.Windows.Forms.AnchorStyles.Right)));
             this.shogiBoardControl1.ArrowAdapter = null;
             this.shogiBoardControl1.BackColor = System.Drawing.SystemColors.Control;
-            this.shogiBoardControl1.BoardMode = ShogiBoard.Controls.ShogiBoardMode.EditBoard;
+            this.shogiBoardControl1.BoardMode = ShogiBoard.Controls.ShogiBoardMode.EDIT;
             this.shogiBoardControl1.Location = new System.Drawing.Point(9, 7);
             this.shogiBoardControl1.Margin = new System.Windows.Forms.Padding(4);
             this.shogiBoardControl1.Name = "shogiBoardControl1";

@@ -91,7 +91,7 @@ namespace ShogiExplorer.Dialogs
             // ソート順
             switch (this.listView1.SortType)
             {
-                case Controls.StatsListViewBase.StatsSortType.Games:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.Games:
                     if (this.listView1.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Players, pair => pair.Value.Games);
@@ -101,7 +101,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(this.statsAll.Players, pair => pair.Value.Games);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.WinGames:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.WinGames:
                     if (this.listView1.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Players, pair => pair.Value.Win);
@@ -111,7 +111,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(this.statsAll.Players, pair => pair.Value.Win);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.LossGames:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.LossGames:
                     if (this.listView1.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Players, pair => pair.Value.Loss);
@@ -121,7 +121,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(this.statsAll.Players, pair => pair.Value.Loss);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.WinRate:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.WinRate:
                     if (this.listView1.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Players, pair => pair.Value.WinRate);
@@ -205,7 +205,7 @@ namespace ShogiExplorer.Dialogs
             // ソート順
             switch (this.tagsListView.SortType)
             {
-                case Controls.StatsListViewBase.StatsSortType.Games:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.Games:
                     if (this.tagsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Strategy, pair => pair.Value.Games);
@@ -215,7 +215,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(this.statsAll.Strategy, pair => pair.Value.Games);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.WinGames:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.WinGames:
                     if (this.tagsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Strategy, pair => pair.Value.Win);
@@ -225,7 +225,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(this.statsAll.Strategy, pair => pair.Value.Win);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.LossGames:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.LossGames:
                     if (this.tagsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Strategy, pair => pair.Value.Loss);
@@ -235,7 +235,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(this.statsAll.Strategy, pair => pair.Value.Loss);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.WinRate:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.WinRate:
                     if (this.tagsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(this.statsAll.Strategy, pair => pair.Value.WinRate);
@@ -332,7 +332,7 @@ namespace ShogiExplorer.Dialogs
 
             switch (this.playerDetailsListView.SortType)
             {
-                case Controls.StatsListViewBase.StatsSortType.Games:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.Games:
                     if (this.playerDetailsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(dictionary, pair => pair.Value.Games);
@@ -342,7 +342,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(dictionary, pair => pair.Value.Games);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.WinGames:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.WinGames:
                     if (this.playerDetailsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(dictionary, pair => pair.Value.Win);
@@ -352,7 +352,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(dictionary, pair => pair.Value.Win);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.LossGames:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.LossGames:
                     if (this.playerDetailsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(dictionary, pair => pair.Value.Loss);
@@ -362,7 +362,7 @@ namespace ShogiExplorer.Dialogs
                         list = System.Linq.Enumerable.OrderBy(dictionary, pair => pair.Value.Loss);
                     }
                     break;
-                case Controls.StatsListViewBase.StatsSortType.WinRate:
+                case ShogiExplorer.Controls.StatsListViewBase.StatsSortType.WinRate:
                     if (this.playerDetailsListView.SortOrder == SortOrder.Descending)
                     {
                         list = System.Linq.Enumerable.OrderByDescending(dictionary, pair => pair.Value.WinRate);

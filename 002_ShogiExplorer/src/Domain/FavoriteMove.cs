@@ -37,7 +37,7 @@ namespace ShogiExplorer.Domain
             // Removing first and then inserting at the index keeps the path unique. The tree is
             // then moved to the same index so it stays in step with the list.
             Setting.Settings.AppSettings.Favorite.Remove(path);
-            Setting.Settings.AppSettings.Favorite.Insert(index, path);
+            Setting.Settings.AppSettings.Favorite.Insert(System.Math.Min(index, Setting.Settings.AppSettings.Favorite.Count), path);
             this.fileMng.FavoriteItem.MoveFolder(fitem, index);
             return true;
         }

@@ -79,7 +79,7 @@ namespace ShogiExplorer.Data.Database
             {
                 // With no sort and no search, the store's list is exposed directly. Otherwise the
                 // filtered or sorted copy is returned.
-                if (sortParam.Type == KifuBaseSortType.No && searchParam == null)
+                if (sortParam.Type == KifuBaseSortType.None && searchParam == null)
                 {
                     return kifuBase.Data;
                 }
@@ -91,7 +91,7 @@ namespace ShogiExplorer.Data.Database
         /// </summary>
         public string FilePath
         {
-            get;
+            get { return kifuBase.FilePath; }
         }
 
         /// <summary>
@@ -184,8 +184,9 @@ namespace ShogiExplorer.Data.Database
         /// <param name="filename">開くファイル</param>
         public void Open(string filename)
         {
-            // Requests are ignored rather than queued while the store or a search is busy.
-            if(this.State != KifuBaseState.IDLE)
+            // Requests are ignored rather than queued while a search of this wrapper is busy; the
+            // shared store decides itself whether it still needs opening.
+            if(this.state != KifuBaseState.IDLE)
             {
                 return;
             }
@@ -198,7 +199,7 @@ namespace ShogiExplorer.Data.Database
         /// <param name="fileItem">開くファイル</param>
         public void Open(IFileSystemItem fileItem)
         {
-            if (this.State != KifuBaseState.IDLE)
+            if (this.state != KifuBaseState.IDLE)
             {
                 return;
             }
@@ -523,6 +524,11 @@ namespace ShogiExplorer.Data.Database
                 return this.Data;
             }
             searchParam = null;
+            // A store that has read everything sends no more batches, so the list is built here.
+            if (kifuBase.Acquired)
+            {
+                return Sort(sortParam);
+            }
             return kifuBase.SelectAll();
         }
         /// <summary>
@@ -582,12 +588,12 @@ namespace ShogiExplorer.Data.Database
         {
             sortParam = sort;
 
-            if (sort.Type == KifuBaseSortType.No && searchParam == null)
+            if (sort.Type == KifuBaseSortType.None && searchParam == null)
             {
                 return kifuBase.Data;
             }
 
-            if (sort.Type == KifuBaseSortType.No)
+            if (sort.Type == KifuBaseSortType.None)
             {
                 return dataList;
             }
@@ -606,8 +612,8 @@ namespace ShogiExplorer.Data.Database
             return this.dataList;
         }
         /// <summary>
-        /// Builds a comparer for the given sort type and direction. Unknown types fall back to
-        /// descending by No, and so does No with any order other than Ascending. Subtracting No
+        /// Builds a comparer for the given sort type and direction. None (no sort) orders by No
+        /// ascending, as does No with Ascending; No with Descending reverses it. Subtracting No
         /// values assumes their difference fits in an int.
         /// </summary>
         public Comparison<IKifuData> Comparison(KifuBaseSortParam sort)
@@ -615,7 +621,7 @@ namespace ShogiExplorer.Data.Database
             switch (sort.Type)
             {
                 case KifuBaseSortType.Date:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         return (a, b) =>
                             a.Date.CompareTo(b.Date);
@@ -626,7 +632,7 @@ namespace ShogiExplorer.Data.Database
                             b.Date.CompareTo(a.Date);
                     }
                 case KifuBaseSortType.BlackName:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         return (a, b) =>
                             a.BlackName.CompareTo(b.BlackName);
@@ -637,7 +643,7 @@ namespace ShogiExplorer.Data.Database
                             b.BlackName.CompareTo(a.BlackName);
                     }
                 case KifuBaseSortType.WhiteName:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         return (a, b) =>
                             a.WhiteName.CompareTo(b.WhiteName);
@@ -648,7 +654,7 @@ namespace ShogiExplorer.Data.Database
                             b.WhiteName.CompareTo(a.WhiteName);
                     }
                 case KifuBaseSortType.Opening:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         return (a, b) =>
                             a.Opening.CompareTo(b.Opening);
@@ -660,8 +666,8 @@ namespace ShogiExplorer.Data.Database
                     }
 				case KifuBaseSortType.No:
                 default:
-                    if ((sort.Type == KifuBaseSortType.No) &&
-                        (sort.Order == KifuBaseOrderType.Ascending))
+                    if ((sort.Type == KifuBaseSortType.None) ||
+                        (sort.Order == KifuBaseSortOrder.Ascending))
                     {
                         return (a, b) =>
                             a.No - b.No;
@@ -682,7 +688,7 @@ namespace ShogiExplorer.Data.Database
             switch (sort.Type)
             {
                 case KifuBaseSortType.Date:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         query = query.OrderBy(a => a.Date);
                     }
@@ -692,7 +698,7 @@ namespace ShogiExplorer.Data.Database
                     }
                     break;
                 case KifuBaseSortType.BlackName:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         query = query.OrderBy(a => a.BlackName);
                     }
@@ -702,7 +708,7 @@ namespace ShogiExplorer.Data.Database
                     }
                     break;
                 case KifuBaseSortType.WhiteName:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         query = query.OrderBy(a => a.WhiteName);
                     }
@@ -712,7 +718,7 @@ namespace ShogiExplorer.Data.Database
                     }
                     break;
                 case KifuBaseSortType.Opening:
-                    if (sort.Order == KifuBaseOrderType.Ascending)
+                    if (sort.Order == KifuBaseSortOrder.Ascending)
                     {
                         query = query.OrderBy(a => a.Opening);
                     }
@@ -723,8 +729,8 @@ namespace ShogiExplorer.Data.Database
                     break;
                 case KifuBaseSortType.No:
                 default:
-                    if ((sort.Type == KifuBaseSortType.No) &&
-                        (sort.Order == KifuBaseOrderType.Ascending))
+                    if ((sort.Type == KifuBaseSortType.None) ||
+                        (sort.Order == KifuBaseSortOrder.Ascending))
                     {
                         query = query.OrderBy(a => a.No);
                     }
@@ -1181,7 +1187,7 @@ namespace ShogiExplorer.Data.Database
         /// </summary>
         private void KifuBase_SelectCallback(object sender, KifuBaseSelectEventArgs e)
         {
-            if (sortParam.Type != KifuBaseSortType.No)
+            if (sortParam.Type != KifuBaseSortType.None)
             {
 				var compare = Comparison(sortParam);
 

@@ -196,6 +196,8 @@ namespace ShogiExplorer.Data.Database
                 // reread.
                 if (kifuDataList.Count != 0)
                 {
+                    // New files are numbered after the cached ones.
+                    dataCount = kifuDataList.Max(x => x.No) + 1;
                     reGetFiles();
                 }
                 else

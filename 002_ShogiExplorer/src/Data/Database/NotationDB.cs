@@ -1890,7 +1890,7 @@ namespace ShogiExplorer.Data.Database
         /// <returns></returns>
         public static string SortOrderToString(KifuBaseSortOrder order)
         {
-            return order == KifuBaseSortOrder.ASC ? "ASC" : "DESC";
+            return order == KifuBaseSortOrder.Ascending ? "ASC" : "DESC";
         }
 
         /// <summary>

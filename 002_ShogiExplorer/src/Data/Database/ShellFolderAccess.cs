@@ -1,4 +1,3 @@
-using Microsoft.WindowsAPICodePack.Shell;
 using ShogiExplorer.Domain;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using SQLite;
 
-namespace ShogiExplorer.Data.Database
+namespace ShogiExplorer.Domain
 {
     /// <summary>
     /// Tag categories; explicit values fix each member's stored integer.

@@ -1,5 +1,3 @@
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using ShogiExplorer.Domain;
 using System;
 using System.Collections.Generic;
