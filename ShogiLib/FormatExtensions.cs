@@ -29,11 +29,11 @@ namespace ShogiLib
         private static readonly string[] Names = { "平手", "香落ち", "右香落ち", "角落ち", "飛車落ち", "飛香落ち", "二枚落ち", "三枚落ち", "四枚落ち", "五枚落ち", "左五枚落ち", "六枚落ち", "八枚落ち", "十枚落ち", "その他" };
 
         /// <summary>
-        /// KIFの手合割の文字列。平手は""(検索条件の平手と同じ)
+        /// KIFの手合割の文字列。平手と範囲外(検索条件の「All」= -1)は""
         /// </summary>
         public static string ToKifuString(this Handicap handicap)
         {
-            return handicap == Handicap.HIRATE ? string.Empty : Names[(int)handicap];
+            return handicap <= Handicap.HIRATE || handicap > Handicap.OTHER ? string.Empty : Names[(int)handicap];
         }
 
         /// <summary>

@@ -51,6 +51,11 @@ namespace ShogiExplorer.Dialogs {
             // Controls must exist before the presenter is created, since the presenter is handed
             // this dialog and initialized right away.
             this.InitializeComponent();
+            // Mono's TextBox brings its own edit menu (ContextMenu), which is shown before the
+            // ContextMenuStrip: drop it so that the tag list opens.
+            foreach (var box in new[] { tagTextBox1, tagTextBox2, tagTextBox3, tagTextBox4 }) {
+                box.ContextMenu = null;
+            }
 
             presenter = new SearchDialogPresenter(this);
             presenter.Initialize();
