@@ -217,6 +217,11 @@ namespace ShogiLib
 
         public static PlayerColor ColorOf(this Piece piece)
         {
+            // an empty square belongs to neither side (the board picks up only the mover's pieces)
+            if (piece == Piece.NO_PIECE)
+            {
+                return PlayerColor.None;
+            }
             return (piece & Piece.FlipBit) != 0 ? PlayerColor.White : PlayerColor.Black;
         }
 

@@ -51,6 +51,7 @@ namespace ShogiExplorer
 
             kifuListViewAdapter = new KifuListViewAdapter();
             kifuListView.Adapter = kifuListViewAdapter;
+            kifuListViewAdapter.EnableMark = presenter.CanMark;
             kifuListViewAdapter.SetData(presenter.KifuData);
             UpdateStatusBar(presenter.Progress);
 

@@ -17,6 +17,7 @@ namespace ShogiExplorer.Dialogs
         private MyStyle mystyle;
         private ThemeComponent themeComponent;
         private bool saved;
+        private Keys heldKey;
         private Color lightBackColor;
         private Color lightForeColor;
 
@@ -54,6 +55,12 @@ namespace ShogiExplorer.Dialogs
 
         [Browsable(false)]
         public FormWindowState MinMaxState => WindowState;
+
+        /// <summary>
+        /// 上端にボタンの帯(高さ50)を空ける. The designers of MainForm and ListForm lay their docked
+        /// content out inside this padding and place their buttons in the band.
+        /// </summary>
+        protected override Padding DefaultPadding => new Padding(4, 50, 4, 1);
 
         /// <summary>
         /// Load イベントの処理が終わったか
@@ -131,13 +138,15 @@ namespace ShogiExplorer.Dialogs
         }
 
         /// <summary>
-        /// Raises MyKeyDown for every key press; bit 30 of lParam tells a repeat of a held key.
+        /// Raises MyKeyDown for every key press; a second key-down of the same key before its key-up
+        /// is a repeat of a held key (Mono sets bit 30 of lParam on every key-down, so it can't tell).
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (msg.Msg == WM_KEYDOWN || msg.Msg == WM_SYSKEYDOWN)
             {
-                var e = new MyKeyEventArgs(keyData, (msg.LParam.ToInt64() & 0x40000000) != 0);
+                var e = new MyKeyEventArgs(keyData, keyData == heldKey);
+                heldKey = keyData;
                 MyKeyDown?.Invoke(this, e);
                 if (e.Handled)
                 {
@@ -145,6 +154,15 @@ namespace ShogiExplorer.Dialogs
                 }
             }
             return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
+        /// The held key is let go (reaches the form itself, or through KeyPreview).
+        /// </summary>
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            heldKey = Keys.None;
+            base.OnKeyUp(e);
         }
     }
 

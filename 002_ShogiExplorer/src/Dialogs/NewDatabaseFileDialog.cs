@@ -10,8 +10,8 @@ namespace ShogiExplorer.Dialogs
     /// </summary>
     public class NewDatabaseFileDialog : BaseDialog
     {
-        private readonly CheckBox originalCheckBox = new CheckBox { Text = "元の棋譜ファイルを保存する", AutoSize = true, Location = new Point(16, 16) };
-        private readonly CheckBox positionCheckBox = new CheckBox { Text = "局面検索用のデータを保存する", AutoSize = true, Location = new Point(16, 44), Checked = true };
+        private readonly CheckBox originalCheckBox = new CheckBox { Text = "元の棋譜ファイルを保存する", AutoSize = true, Location = new Point(16, 16), Checked = true };
+        private readonly CheckBox positionCheckBox = new CheckBox { Text = "局面検索用のデータを保存する", AutoSize = true, Location = new Point(16, 44) };
         private readonly CheckBox relativeCheckBox = new CheckBox { Text = "ファイル名を相対パスで保存する", AutoSize = true, Location = new Point(16, 72) };
         private readonly TextBox descTextBox = new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, Bounds = new Rectangle(16, 124, 360, 80) };
 

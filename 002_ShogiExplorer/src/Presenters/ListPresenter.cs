@@ -42,6 +42,7 @@ namespace ShogiExplorer.Presenters
         public SNotation Notation { get { return notaitonMng.Notation; } }
         public bool Play { get { return notaitonMng.Play; } }
         public bool IsSearch { get { return kifuBase != null && kifuBase.IsSearch; } }
+        public bool CanMark { get { return kifuBase != null && kifuBase.CanMark; } }
 
         public override void Initialize()
         {

@@ -216,8 +216,15 @@ namespace ShogiExplorer.Domain.FileMng
             kifuBase?.Search(param);
         }
 
+        /// <summary>
+        /// カレントフォルダのサブフォルダとzip/kdbを読み直し、棋譜を読み直す
+        /// </summary>
         public void Refresh()
         {
+            if (CurrentNode != null)
+            {
+                LoadSubFoler(CurrentNode);
+            }
             if (kifuBase != null)
             {
                 kifuBase.Refresh();
@@ -317,9 +324,15 @@ namespace ShogiExplorer.Domain.FileMng
         /// </summary>
         public void UpdateDescription(object file, string desc)
         {
+            string path = (file as IFileSystemItem)?.Path ?? (string)file;
+            // フォルダ、zipには説明がない
+            if (Path.GetExtension(path).ToLower() != ".kdb")
+            {
+                return;
+            }
             using (var db = new NotationDB())
             {
-                db.Open((file as IFileSystemItem)?.Path ?? (string)file);
+                db.Open(path);
                 db.Description = desc;
             }
             UpdateFileInfo?.Invoke(this, EventArgs.Empty);
