@@ -814,12 +814,16 @@ namespace ShogiExplorer
         }
         private void ShoigBoard_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
+            // The arrows are input keys of the board, so the form does not move the focus away
+            // and the next press reaches the board too.
             if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Up)
             {
+                e.IsInputKey = true;
                 presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Prev));
             }
             else if (e.KeyCode == Keys.Right || e.KeyCode == Keys.Down)
             {
+                e.IsInputKey = true;
                 presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Next));
             }
         }

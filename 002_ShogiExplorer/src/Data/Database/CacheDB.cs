@@ -1176,6 +1176,12 @@ namespace ShogiExplorer.Data.Database
         }
         private void KifuBase_RemoveCallback(object sender, KifuBaseEventArgs e)
         {
+            // The sorted or searched copy drops the removed records too once the store is done.
+            if (e.Progress == 100)
+            {
+                var left = new HashSet<IKifuData>(kifuBase.Data);
+                dataList.RemoveAll(d => !left.Contains(d));
+            }
             OnRemoveCallback(e);
         }
         /// <summary>
