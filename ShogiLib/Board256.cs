@@ -42,7 +42,7 @@ namespace ShogiLib
             {
                 for (int pt = 1; pt <= 7; pt++)
                 {
-                    int num = color == 0 ? pos.GetBlackHand((PieceType)pt) : pos.GetWhiteHand((PieceType)pt);
+                    int num = pos.GetHand((PlayerColor)color, pt);
                     for (int j = 0; j < num; j++)
                     {
                         Write(CodeFromPieceType[pt, 1], CodeFromPieceType[pt, 0]);

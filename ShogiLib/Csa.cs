@@ -17,11 +17,6 @@ namespace ShogiLib
         private static readonly string[] PieceNames = { "", "FU", "KY", "KE", "GI", "KI", "KA", "HI", "OU", "TO", "NY", "NK", "NG", "", "UM", "RY" };
 
         /// <summary>
-        /// 平手の駒数 (PieceTypeの順)
-        /// </summary>
-        private static readonly int[] PieceCounts = { 0, 18, 4, 4, 4, 4, 2, 2 };
-
-        /// <summary>
         /// $で始まる情報と棋譜の情報のキー
         /// </summary>
         private static readonly Dictionary<string, string> InfoKeys = new Dictionary<string, string>
@@ -113,7 +108,6 @@ namespace ShogiLib
         private class Reader
         {
             private readonly SNotation notation;
-            private readonly List<KeyValuePair<string, string>> infos = new List<KeyValuePair<string, string>>();
             private readonly StringBuilder rootComment = new StringBuilder();
             private SPosition pos;
             private PlayerColor turn = PlayerColor.Black;
@@ -140,7 +134,7 @@ namespace ShogiLib
                     {
                         if (!line.StartsWith("'CSA encoding"))
                         {
-                            AddComment(line.Substring(line.StartsWith("'*") ? 2 : 1));
+                            Kifu.AddComment(notation, rootComment, started, line.Substring(line.StartsWith("'*") ? 2 : 1));
                         }
 
                         continue;
@@ -263,40 +257,24 @@ namespace ShogiLib
                     var name = s.Substring(i + 2, 2);
                     if (name == "AL")
                     {
+                        // 残りの駒 (駒箱) をすべて持駒にする
+                        var box = new PieceBox();
+                        box.Init(pos);
                         for (var pt = PieceType.FU; pt <= PieceType.HI; pt++)
                         {
-                            int rest = PieceCounts[(int)pt] - Count(pt);
-                            Kifu.SetHand(pos, color, pt, (color == PlayerColor.Black ? pos.GetBlackHand(pt) : pos.GetWhiteHand(pt)) + rest);
+                            Kifu.SetHand(pos, color, pt, pos.GetHand(color, (int)pt) + box.Box[(int)pt]);
                         }
                     }
                     else if (s[i] == '0' && s[i + 1] == '0')
                     {
                         var pt = (PieceType)(PieceOf(name) & 7);
-                        Kifu.SetHand(pos, color, pt, (color == PlayerColor.Black ? pos.GetBlackHand(pt) : pos.GetWhiteHand(pt)) + 1);
+                        Kifu.SetHand(pos, color, pt, pos.GetHand(color, (int)pt) + 1);
                     }
                     else if (PieceOf(name) > 0)
                     {
                         pos.SetPiece(SquareOf(s, i), Kifu.MakePiece(PieceOf(name), color));
                     }
                 }
-            }
-
-            /// <summary>
-            /// 盤上と持駒にある駒の数
-            /// </summary>
-            private int Count(PieceType pt)
-            {
-                int n = pos.GetBlackHand(pt) + pos.GetWhiteHand(pt);
-                for (int sq = 0; sq < 81; sq++)
-                {
-                    var p = pos.GetPiece(sq);
-                    if (p != Piece.NO_PIECE && ((int)p & 7) == (int)pt && ((int)p & 15) != 8)
-                    {
-                        n++;
-                    }
-                }
-
-                return n;
             }
 
             /// <summary>
@@ -355,20 +333,8 @@ namespace ShogiLib
                     return;
                 }
 
-                notation.AddMove(Kifu.ResultMove(type, turnNow));
+                notation.AddMove(new MoveData(turnNow, type));
                 ended = true;
-            }
-
-            private void AddComment(string text)
-            {
-                if (!started)
-                {
-                    rootComment.Append(rootComment.Length > 0 ? "\n" : string.Empty).Append(text);
-                    return;
-                }
-
-                var node = notation.MoveCurrent;
-                node.Comment = string.IsNullOrEmpty(node.Comment) ? text : node.Comment + "\n" + text;
             }
 
             private void Start()
@@ -383,11 +349,6 @@ namespace ShogiLib
                 initial.Turn = turn;
                 notation.SetInitialPosition(initial);
                 notation.Handicap = Kifu.HandicapOf(initial);
-                foreach (var kv in infos)
-                {
-                    Info(kv.Key, kv.Value);
-                }
-
                 if (rootComment.Length > 0)
                 {
                     notation.MoveFirst.Comment = rootComment.ToString();
@@ -395,15 +356,11 @@ namespace ShogiLib
             }
 
             /// <summary>
-            /// 対局者名と棋譜の情報 (開始局面が決まるまでは溜めておく)
+            /// 対局者名と棋譜の情報
             /// </summary>
             private void Info(string key, string value)
             {
-                if (!started)
-                {
-                    infos.Add(new KeyValuePair<string, string>(key, value));
-                }
-                else if (key == "N+")
+                if (key == "N+")
                 {
                     notation.BlackName = value;
                 }

@@ -217,7 +217,7 @@ namespace ShogiLib
 
         public static PlayerColor ColorOf(this Piece piece)
         {
-            // an empty square belongs to neither side (the board picks up only the mover's pieces)
+            // 空の升はどちらの駒でもない
             if (piece == Piece.NO_PIECE)
             {
                 return PlayerColor.None;

@@ -70,16 +70,6 @@ namespace ShogiLib
             return key;
         }
 
-        public override bool Equals(object obj)
-        {
-            return obj is HashKey other && other.key == key;
-        }
-
-        public override int GetHashCode()
-        {
-            return key.GetHashCode();
-        }
-
         /// <summary>
         /// xorshift64*
         /// </summary>

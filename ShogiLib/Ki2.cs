@@ -20,7 +20,7 @@ namespace ShogiLib
         {
             if (s.StartsWith("パス"))
             {
-                return ResultMove(MoveType.DROP_PASS, pos.Turn);
+                return new MoveData(pos.Turn, MoveType.DROP_PASS);
             }
 
             int i = 0;

@@ -308,22 +308,13 @@ namespace ShogiLib
         }
 
         /// <summary>
-        /// 結果の手を作る
-        /// </summary>
-        internal static MoveData ResultMove(MoveType type, PlayerColor turn)
-        {
-            return new MoveData(turn, type);
-        }
-
-        /// <summary>
         /// KIFの指し手を読む。読めなければnull
         /// </summary>
         internal static MoveData ParseKifMove(string s, SPosition pos, int lastTo)
         {
             if (s.StartsWith("パス"))
             {
-                var pass = ResultMove(MoveType.DROP_PASS, pos.Turn);
-                return pass;
+                return new MoveData(pos.Turn, MoveType.DROP_PASS);
             }
 
             int i = 0;
@@ -396,7 +387,7 @@ namespace ShogiLib
             var sb = new StringBuilder();
             for (var pt = PieceType.HI; pt >= PieceType.FU; pt--)
             {
-                int n = color == PlayerColor.Black ? pos.GetBlackHand(pt) : pos.GetWhiteHand(pt);
+                int n = pos.GetHand(color, (int)pt);
                 if (n > 0)
                 {
                     sb.Append(PieceChars[(int)pt]);
@@ -464,13 +455,6 @@ namespace ShogiLib
                 pos.SetPiece(sq, Piece.NO_PIECE);
             }
 
-            for (var pt = PieceType.FU; pt <= PieceType.HI; pt++)
-            {
-                pos.SetBlackHand(pt, 0);
-                pos.SetWhiteHand(pt, 0);
-            }
-
-            pos.Turn = PlayerColor.Black;
             return pos;
         }
 
@@ -537,6 +521,21 @@ namespace ShogiLib
         }
 
         /// <summary>
+        /// コメントを足す (最初の指し手の前は棋譜全体のコメントとして溜める)
+        /// </summary>
+        internal static void AddComment(SNotation notation, StringBuilder rootComment, bool started, string text)
+        {
+            if (!started)
+            {
+                rootComment.Append(rootComment.Length > 0 ? "\n" : string.Empty).Append(text);
+                return;
+            }
+
+            var node = notation.MoveCurrent;
+            node.Comment = string.IsNullOrEmpty(node.Comment) ? text : node.Comment + "\n" + text;
+        }
+
+        /// <summary>
         /// 変化の選択を最初の子(本譜)に戻す
         /// </summary>
         internal static void ResetChildCurrent(MoveNode node)
@@ -558,7 +557,6 @@ namespace ShogiLib
         {
             private readonly SNotation notation;
             private readonly bool quick;
-            private readonly List<KeyValuePair<string, string>> infos = new List<KeyValuePair<string, string>>();
             private readonly StringBuilder rootComment = new StringBuilder();
             private Handicap? handicap;
             private SPosition board;
@@ -589,7 +587,7 @@ namespace ShogiLib
                         // 簡易読み込みでも棋譜全体のコメント(最初の指し手の前)は読む
                         if (!quick || !started)
                         {
-                            AddComment(line.Substring(1));
+                            AddComment(notation, rootComment, started, line.Substring(1));
                         }
 
                         continue;
@@ -645,7 +643,7 @@ namespace ShogiLib
             }
 
             /// <summary>
-            /// 最初の指し手の前に開始局面と棋譜情報を設定する
+            /// 最初の指し手の前に開始局面を設定する
             /// </summary>
             private void Start()
             {
@@ -668,11 +666,6 @@ namespace ShogiLib
 
                 notation.SetInitialPosition(pos);
                 notation.Handicap = handicap ?? HandicapOf(pos);
-                foreach (var kv in infos)
-                {
-                    SetInfo(kv.Key, kv.Value);
-                }
-
                 if (rootComment.Length > 0)
                 {
                     notation.MoveFirst.Comment = rootComment.ToString();
@@ -736,7 +729,7 @@ namespace ShogiLib
                         ParseHand(Board(), PlayerColor.White, value);
                         break;
                     default:
-                        infos.Add(new KeyValuePair<string, string>(key, value));
+                        SetInfo(key, value);
                         break;
                 }
             }
@@ -774,18 +767,6 @@ namespace ShogiLib
                 }
 
                 boardRank++;
-            }
-
-            private void AddComment(string text)
-            {
-                if (!started)
-                {
-                    rootComment.Append(rootComment.Length > 0 ? "\n" : string.Empty).Append(text);
-                    return;
-                }
-
-                var node = notation.MoveCurrent;
-                node.Comment = string.IsNullOrEmpty(node.Comment) ? text : node.Comment + "\n" + text;
             }
 
             private int LastTo()
@@ -900,7 +881,7 @@ namespace ShogiLib
 
             private void AddResult(MoveType type)
             {
-                notation.AddMove(ResultMove(type, notation.Position.Turn));
+                notation.AddMove(new MoveData(notation.Position.Turn, type));
                 ended = true;
             }
         }

@@ -123,19 +123,7 @@ namespace ShogiLib
             {
                 if (pos.GetPiece(sq) == piece)
                 {
-                    var move = new MoveData
-                    {
-                        MoveType = MoveType.PIECE,
-                        FromSquare = sq,
-                        ToSquare = toSquare,
-                        Piece = piece,
-                        CapturePiece = pos.GetPiece(toSquare),
-                    };
-                    if (move.CapturePiece != Piece.NO_PIECE)
-                    {
-                        move.MoveType |= MoveType.CAPUTURE;
-                    }
-
+                    var move = Kifu.BoardMove(pos, sq, toSquare, false);
                     if (IsValid(pos, move))
                     {
                         list.Add(move);

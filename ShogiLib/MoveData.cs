@@ -88,10 +88,6 @@ namespace ShogiLib
     /// </summary>
     public class MoveDataEx : MoveData
     {
-        public MoveDataEx()
-        {
-        }
-
         public MoveDataEx(MoveData move)
             : base(move)
         {
@@ -113,10 +109,6 @@ namespace ShogiLib
     /// </summary>
     public partial class MoveNode : MoveDataEx
     {
-        public MoveNode()
-        {
-        }
-
         public MoveNode(MoveData move)
             : base(move)
         {

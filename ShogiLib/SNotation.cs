@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ShogiLib
 {
@@ -70,19 +71,7 @@ namespace ShogiLib
         /// </summary>
         public int Count
         {
-            get
-            {
-                int count = 0;
-                foreach (var node in MoveNodes)
-                {
-                    if (node.MoveType.IsMove())
-                    {
-                        count++;
-                    }
-                }
-
-                return count;
-            }
+            get { return MoveNodes.Count(node => node.MoveType.IsMove()); }
         }
 
         /// <summary>
@@ -92,13 +81,8 @@ namespace ShogiLib
         {
             get
             {
-                MoveNode last = MoveFirst;
-                foreach (var node in MoveNodes)
-                {
-                    last = node;
-                }
-
-                return last.MoveType.IsResult() ? last.MoveType : MoveType.None;
+                MoveType last = MoveNodes.Last().MoveType;
+                return last.IsResult() ? last : MoveType.None;
             }
         }
 
@@ -109,12 +93,7 @@ namespace ShogiLib
         {
             get
             {
-                MoveNode last = MoveFirst;
-                foreach (var node in MoveNodes)
-                {
-                    last = node;
-                }
-
+                MoveNode last = MoveNodes.Last();
                 switch (last.MoveType)
                 {
                     case MoveType.Resign:

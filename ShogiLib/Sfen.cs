@@ -149,14 +149,8 @@ namespace ShogiLib
         /// </summary>
         public static string NotationToString(SNotation notation)
         {
-            var start = (SPosition)notation.Position.Clone();
-            for (var node = notation.MoveCurrent; node.Parent != null; node = node.Parent)
-            {
-                start.UnMove(node, node.Parent);
-            }
-
             var sb = new StringBuilder("position ");
-            string sfen = PositionToString(start, 1);
+            string sfen = PositionToString(Kifu.InitialPosition(notation), 1);
             if (sfen == HirateSfen)
             {
                 sb.Append("startpos");
@@ -268,16 +262,7 @@ namespace ShogiLib
         static void SetPosition(SNotation notation, SPosition pos)
         {
             notation.SetInitialPosition(pos);
-            string sfen = PositionToString(pos, 0);
-            notation.Handicap = Handicap.OTHER;
-            for (var h = Handicap.HIRATE; h < Handicap.OTHER; h++)
-            {
-                if (PositionToString(SPosition.FromHandicap(h), 0) == sfen)
-                {
-                    notation.Handicap = h;
-                    break;
-                }
-            }
+            notation.Handicap = Kifu.HandicapOf(pos);
         }
 
         /// <summary>
@@ -285,12 +270,7 @@ namespace ShogiLib
         /// </summary>
         static SPosition ParsePosition(string sfen)
         {
-            var pos = new SPosition();
-            for (int sq = 0; sq < Square.NSQUARE; sq++)
-            {
-                pos.SetPiece(sq, Piece.NO_PIECE);
-            }
-
+            var pos = Kifu.EmptyPosition();
             var fields = sfen.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int rank = 0, file = 0;
             bool promote = false;
@@ -381,7 +361,6 @@ namespace ShogiLib
                 return null;
             }
 
-            var move = new MoveData { ToSquare = to };
             if (str[1] == '*')
             {
                 int pt = PieceChars.IndexOf(str[0]);
@@ -390,31 +369,16 @@ namespace ShogiLib
                     return null;
                 }
 
-                move.MoveType = MoveType.DROP;
-                move.Piece = ((PieceType)pt).MakePiece(pos.Turn);
-                return move;
+                return Kifu.DropMove(((PieceType)pt).MakePiece(pos.Turn), to);
             }
 
-            move.FromSquare = ParseSquare(str[0], str[1]);
-            if (move.FromSquare < 0)
+            int from = ParseSquare(str[0], str[1]);
+            if (from < 0)
             {
                 return null;
             }
 
-            move.MoveType = MoveType.PIECE;
-            move.Piece = pos.GetPiece(move.FromSquare);
-            move.CapturePiece = pos.GetPiece(to);
-            if (move.CapturePiece != Piece.NO_PIECE)
-            {
-                move.MoveType |= MoveType.CAPUTURE;
-            }
-
-            if (str.Length >= 5 && str[4] == '+')
-            {
-                move.MoveType |= MoveType.PROMOTE;
-            }
-
-            return move;
+            return Kifu.BoardMove(pos, from, to, str.Length >= 5 && str[4] == '+');
         }
 
         /// <summary>

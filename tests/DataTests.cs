@@ -8,6 +8,7 @@ using System.Threading;
 using ShogiExplorer.Data.Database;
 using ShogiExplorer.Domain;
 using ShogiExplorer.Domain.FileMng;
+using ShogiExplorer.Presenters;
 using ShogiExplorer.Setting;
 using ShogiLib;
 using Xunit;
@@ -18,30 +19,8 @@ namespace ShogiExplorer.Tests
     /// The stores (folder, .zip, .kdb) through FileManage, favourites in the settings, and text encoding detection.
     /// tests/data/data holds game1.kif (Shift_JIS), game2.ki2 (UTF-8) and game3.csa.
     /// </summary>
-    public class DataTests : IDisposable
+    public class DataTests : ScratchTest
     {
-        private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "data");
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "datatests-" + Guid.NewGuid().ToString("N"));
-        private readonly PumpContext ctx = new PumpContext();
-        private readonly SynchronizationContext oldContext = SynchronizationContext.Current;
-        private readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public DataTests()
-        {
-            Directory.CreateDirectory(dir);
-            // settings.xml goes to the scratch folder, not the user's
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
-            Settings.Reset();
-        }
-
-        public void Dispose()
-        {
-            SynchronizationContext.SetSynchronizationContext(oldContext);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
-            Settings.Reset();
-            Directory.Delete(dir, true);
-        }
-
         [Fact]
         public void FolderListsItsGamesWithPlayersAndTags()
         {
@@ -222,32 +201,78 @@ namespace ShogiExplorer.Tests
             ctx.RunUntil(() => fm.Progress == 100);
             return fm;
         }
+    }
 
-        /// <summary>
-        /// Runs the posted callbacks on the test thread while it waits, as the UI thread would.
-        /// </summary>
-        private class PumpContext : SynchronizationContext
+    /// <summary>
+    /// A test in a scratch folder of its own, which also holds settings.xml and search.xml instead of the user's folder.
+    /// </summary>
+    public abstract class ScratchTest : IDisposable
+    {
+        protected static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "data");
+        protected readonly string dir = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
+        protected readonly PumpContext ctx = new PumpContext();
+        private readonly SynchronizationContext oldContext = SynchronizationContext.Current;
+        private readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        protected ScratchTest()
         {
-            private readonly BlockingCollection<Tuple<SendOrPostCallback, object>> queue = new BlockingCollection<Tuple<SendOrPostCallback, object>>();
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            Settings.Reset();
+        }
 
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                queue.Add(Tuple.Create(d, state));
-            }
+        public virtual void Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(oldContext);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
+            Settings.Reset();
+            Directory.Delete(dir, true);
+        }
+    }
 
-            public void RunUntil(Func<bool> done)
+    /// <summary>
+    /// Runs the posted callbacks on the test thread while it waits, as the UI thread would.
+    /// </summary>
+    public class PumpContext : SynchronizationContext
+    {
+        private readonly BlockingCollection<Tuple<SendOrPostCallback, object>> queue = new BlockingCollection<Tuple<SendOrPostCallback, object>>();
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            queue.Add(Tuple.Create(d, state));
+        }
+
+        public void RunUntil(Func<bool> done)
+        {
+            var end = DateTime.Now.AddSeconds(30);
+            while (!done())
             {
-                var end = DateTime.Now.AddSeconds(30);
-                while (!done())
+                Assert.True(DateTime.Now < end, "timed out");
+                Tuple<SendOrPostCallback, object> work;
+                if (queue.TryTake(out work, 50))
                 {
-                    Assert.True(DateTime.Now < end, "timed out");
-                    Tuple<SendOrPostCallback, object> work;
-                    if (queue.TryTake(out work, 50))
-                    {
-                        work.Item1(work.Item2);
-                    }
+                    work.Item1(work.Item2);
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The window a presenter reports to: it counts the finished lists and background jobs, and fails on an error.
+    /// </summary>
+    internal class TestView : IMainForm
+    {
+        public int Ended, Selected;
+        public void UpdateKifuList(int progress) { Selected += progress == 100 ? 1 : 0; }
+        public void NotifyChangeData() { }
+        public void NotifyUpdateNotation(NotationEventId id) { }
+        public void NotifyPlayStateChanged() { }
+        public void NotifyError(object sender, ErrorMessageEventArgs e) { throw new Exception(e.Message); }
+        public void NotifyProcessingStart(MainFormProcessingType type) { }
+        public void NotifyProcessing(int progress, int numerator, int total) { }
+        public void NotifyProcessingEnd(MainFormProcessingType type, int processedCount, int total) { Ended++; }
+        public void NotifyChangeCurrent() { }
+        public void NotifyChangeCurrentFile() { }
+        public void UpdateFileInfo() { }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -11,7 +10,6 @@ using ShogiExplorer.Domain;
 using ShogiExplorer.Presenters;
 using ShogiExplorer.Properties;
 using ShogiExplorer.Setting;
-using ShogiLib;
 using Xunit;
 
 namespace ShogiExplorer.Tests
@@ -21,29 +19,11 @@ namespace ShogiExplorer.Tests
     /// tests/data/data: game1 山田太郎-鈴木花子 (後手勝ち, ７六歩 ３四歩), game2 佐藤一郎-山田太郎 (先手勝ち, ２六歩 …),
     /// game3 田中次郎-佐藤一郎 (先手勝ち, ７六歩 ３四歩 ２六歩).
     /// </summary>
-    public class DialogTests : IDisposable
+    public class DialogTests : ScratchTest
     {
-        private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "data");
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "dialogtests-" + Guid.NewGuid().ToString("N"));
-        private readonly PumpContext ctx = new PumpContext();
-        private readonly SynchronizationContext oldContext = SynchronizationContext.Current;
-        private readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
         public DialogTests()
         {
-            Directory.CreateDirectory(dir);
-            // settings.xml and search.xml go to the scratch folder
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
-            Settings.Reset();
             SynchronizationContext.SetSynchronizationContext(ctx);
-        }
-
-        public void Dispose()
-        {
-            SynchronizationContext.SetSynchronizationContext(oldContext);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
-            Settings.Reset();
-            Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -56,7 +36,7 @@ namespace ShogiExplorer.Tests
             var position = new SearchParam { Position = dialog.GetSfen(0), PositionSearchCond = PositionSearchCondition.Normal };
             var player = new SearchParam { BlackName = "山田太郎", IgnoreColor = true };
 
-            var main = new MainPresenter(new View());
+            var main = new MainPresenter(new TestView());
             main.Initialize();
             main.SetAddress(Data);
             ctx.RunUntil(() => main.FileMange.Progress == 100 && main.FileMange.KifuList.Count == 3);
@@ -75,7 +55,7 @@ namespace ShogiExplorer.Tests
 
             var kdb = Path.Combine(dir, "search.kdb");
             new DatabaseNew().Excecute(new DatabaseNewParam(kdb, true, true, false, ""));
-            var view = new View();
+            var view = new TestView();
             var list = new ListPresenter(view);
             list.Initialize();
             list.Open(kdb);
@@ -110,7 +90,7 @@ namespace ShogiExplorer.Tests
         [Fact]
         public void StatisticsCountAPlayersWinsAndLosses()
         {
-            var main = new MainPresenter(new View());
+            var main = new MainPresenter(new TestView());
             main.Initialize();
             main.SetAddress(Data);
             ctx.RunUntil(() => main.FileMange.Progress == 100 && main.FileMange.KifuList.Count == 3);
@@ -145,49 +125,6 @@ namespace ShogiExplorer.Tests
             Assert.Equal(MyStyle.Dark, style);
             Assert.Equal(ThemeStyle.Dark, Settings.AppSettings.Style);
             Assert.Equal(1500, Settings.AppSettings.PlayInterval);
-        }
-
-        private class View : IMainForm
-        {
-            public int Ended, Selected;
-            public void UpdateKifuList(int progress) { Selected += progress == 100 ? 1 : 0; }
-            public void NotifyChangeData() { }
-            public void NotifyUpdateNotation(NotationEventId id) { }
-            public void NotifyPlayStateChanged() { }
-            public void NotifyError(object sender, ErrorMessageEventArgs e) { throw new Exception(e.Message); }
-            public void NotifyProcessingStart(MainFormProcessingType type) { }
-            public void NotifyProcessing(int progress, int numerator, int total) { }
-            public void NotifyProcessingEnd(MainFormProcessingType type, int processedCount, int total) { Ended++; }
-            public void NotifyChangeCurrent() { }
-            public void NotifyChangeCurrentFile() { }
-            public void UpdateFileInfo() { }
-        }
-
-        /// <summary>
-        /// Runs the posted callbacks on the test thread while it waits, as the UI thread would.
-        /// </summary>
-        private class PumpContext : SynchronizationContext
-        {
-            private readonly BlockingCollection<Tuple<SendOrPostCallback, object>> queue = new BlockingCollection<Tuple<SendOrPostCallback, object>>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                queue.Add(Tuple.Create(d, state));
-            }
-
-            public void RunUntil(Func<bool> done)
-            {
-                var end = DateTime.Now.AddSeconds(30);
-                while (!done())
-                {
-                    Assert.True(DateTime.Now < end, "timed out");
-                    Tuple<SendOrPostCallback, object> work;
-                    if (queue.TryTake(out work, 50))
-                    {
-                        work.Item1(work.Item2);
-                    }
-                }
-            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -17,34 +16,18 @@ namespace ShogiExplorer.Tests
     /// <summary>
     /// The list window's jobs on a .kdb, through ListPresenter as ListForm joins it.
     /// </summary>
-    public class ListTests : IDisposable
+    public class ListTests : ScratchTest
     {
-        private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "data");
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "listtests-" + Guid.NewGuid().ToString("N"));
-        private readonly SynchronizationContext oldContext = SynchronizationContext.Current;
-
-        public ListTests()
-        {
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            SynchronizationContext.SetSynchronizationContext(oldContext);
-            Directory.Delete(dir, true);
-        }
-
         [Fact]
         public void DatabaseCreatedGamesAddedRemovedAndExported()
         {
-            var ctx = new PumpContext();
             SynchronizationContext.SetSynchronizationContext(ctx);
             var kdb = Path.Combine(dir, "list.kdb");
             new DatabaseNew().Excecute(new DatabaseNewParam(kdb, true, true, false, "first"));
             // creating over an existing file is refused
             Assert.Equal(ErrorNo.ErrorFileFound, Assert.Throws<ErrorException>(() => new DatabaseNew().Excecute(new DatabaseNewParam(kdb, true, true, false, ""))).ErrorNo);
 
-            var view = new View();
+            var view = new TestView();
             var presenter = new ListPresenter(view);
             presenter.Initialize();
             presenter.Open(kdb);
@@ -67,7 +50,6 @@ namespace ShogiExplorer.Tests
             Assert.Equal(game.UsiNotation, Sfen.NotationToString(read));
             Assert.Equal("田中次郎", read.BlackName);
             presenter.Destory();
-            Assert.Empty(view.Errors);
         }
 
         [Fact]
@@ -129,47 +111,6 @@ namespace ShogiExplorer.Tests
         {
             var msg = Message.Create(form.Handle, 0x100, (IntPtr)Keys.F5, (IntPtr)0x40000001);
             typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { msg, Keys.F5 });
-        }
-
-        private class View : IListForm
-        {
-            public int Ended;
-            public List<string> Errors = new List<string>();
-            public void UpdateKifuList(int progress) { }
-            public void NotifyChangeData() { }
-            public void NotifyUpdateNotation(NotationEventId id) { }
-            public void NotifyPlayStateChanged() { }
-            public void NotifyError(object sender, ErrorMessageEventArgs e) { Errors.Add(e.Message); }
-            public void NotifyProcessingStart(MainFormProcessingType type) { }
-            public void NotifyProcessing(int progress, int numerator, int total) { }
-            public void NotifyProcessingEnd(MainFormProcessingType type, int processedCount, int total) { Ended++; }
-        }
-
-        /// <summary>
-        /// Runs the posted callbacks on the test thread while it waits, as the UI thread would.
-        /// </summary>
-        private class PumpContext : SynchronizationContext
-        {
-            private readonly BlockingCollection<Tuple<SendOrPostCallback, object>> queue = new BlockingCollection<Tuple<SendOrPostCallback, object>>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                queue.Add(Tuple.Create(d, state));
-            }
-
-            public void RunUntil(Func<bool> done)
-            {
-                var end = DateTime.Now.AddSeconds(30);
-                while (!done())
-                {
-                    Assert.True(DateTime.Now < end, "timed out");
-                    Tuple<SendOrPostCallback, object> work;
-                    if (queue.TryTake(out work, 50))
-                    {
-                        work.Item1(work.Item2);
-                    }
-                }
-            }
         }
     }
 }

@@ -18,11 +18,9 @@ namespace ShogiExplorer.Tests
     /// The main window's jobs through MainPresenter as MainForm joins it (MainForm shown under Xvfb).
     /// tests/data/data holds game1.kif (2 moves), game2.ki2 and game3.csa.
     /// </summary>
-    public class MainTests : IDisposable
+    public class MainTests : ScratchTest
     {
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "maintests-" + Guid.NewGuid().ToString("N"));
         private readonly string games;
-        private readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly MainForm form;
         private readonly MainPresenter presenter;
 
@@ -30,25 +28,20 @@ namespace ShogiExplorer.Tests
         {
             games = Path.Combine(dir, "games");
             Directory.CreateDirectory(games);
-            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "data")))
+            foreach (string file in Directory.GetFiles(Data))
             {
                 File.Copy(file, Path.Combine(games, Path.GetFileName(file)));
             }
-            // settings.xml goes to the scratch folder, not the user's
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "config"));
-            Settings.Reset();
             form = new MainForm();
             form.Show();
             presenter = Get<MainPresenter>("presenter");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             form.Close();
             form.Dispose();
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
-            Settings.Reset();
-            Directory.Delete(dir, true);
+            base.Dispose();
         }
 
         [Fact]

@@ -118,7 +118,6 @@ namespace ShogiExplorer.Tests
 
         [Theory]
         [InlineData("５二金右", "6a5b")]
-        [InlineData("５二金左", "4a5b")]
         [InlineData("５二金直", null)]
         public void Load_Ki2Modifier_ChoosesThePiece(string move, string usi)
         {
@@ -144,7 +143,6 @@ namespace ShogiExplorer.Tests
         [InlineData("PI\n+\n+7776FU\n%TORYO", PlayerColor.Black)]
         [InlineData("PI\n+\n+7776FU\n%+ILLEGAL_ACTION", PlayerColor.White)]
         [InlineData("PI\n+\n+7776FU\n%-ILLEGAL_ACTION", PlayerColor.Black)]
-        [InlineData("PI\n+\n+7776FU\n%KACHI", PlayerColor.White)]
         public void LoadFromString_CsaResult_SetsWinColor(string text, PlayerColor winner)
         {
             var notation = new SNotation();

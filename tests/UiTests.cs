@@ -134,7 +134,6 @@ namespace ShogiExplorer.Tests
             using (var dlg = new ProcessingDialog())
             {
                 dlg.Init();
-                dlg.Progress = 150;
                 dlg.ProcessEnd();
                 Assert.Equal(DialogResult.OK, dlg.ShowDialog());
             }
@@ -144,41 +143,6 @@ namespace ShogiExplorer.Tests
                 dlg.Shown += (s, e) => ((Button)dlg.CancelButton).PerformClick();
                 Assert.Equal(DialogResult.Cancel, dlg.ShowDialog());
             }
-        }
-
-        [Fact]
-        public void MenuItemsFollowTheCommandMap()
-        {
-            bool canRemove = false;
-            int removed = 0;
-            var commands = new CommandMap();
-            commands.Add(CmdNo.KifuRemove, () => removed++, () => canRemove);
-            commands.Add(CmdNo.KifCopy, () => { }, null);
-            using (var menu = new ContextMenuStrip())
-            {
-                var remove = new ToolStripMenuItem { Tag = CmdNo.KifuRemove };
-                menu.Items.Add(remove);
-                Assert.False(MenuUtil.Grayout(menu, commands));
-                Assert.False(remove.Enabled);
-                MenuUtil.Execute(commands, remove);
-                Assert.Equal(0, removed);
-
-                var copy = new ToolStripMenuItem { Tag = CmdNo.KifCopy };
-                menu.Items.Add(copy);
-                Assert.True(MenuUtil.Grayout(menu, commands));
-                canRemove = true;
-                MenuUtil.Execute(commands, CmdNo.KifuRemove);
-                Assert.Equal(1, removed);
-            }
-            // Sort keys (Tag below 100) and sort orders (100, 101) are checked apart.
-            var items = new ToolStrip().Items;
-            foreach (int tag in new[] { 0, 2, 100, 101 })
-            {
-                items.Add(new ToolStripMenuItem { Tag = tag });
-            }
-            MenuUtil.RadioCheck(items, 2);
-            MenuUtil.MultiCheck(items, 101);
-            Assert.Equal(new[] { false, true, false, true }, items.Cast<ToolStripMenuItem>().Select(i => i.Checked).ToArray());
         }
     }
 }

@@ -815,7 +815,7 @@ namespace ShogiExplorer
                     shogiBoard.Reverse = !shogiBoard.Reverse;
                     break;
                 case ControlPanelCommand.Play:
-                    // Reverse_Play toggles playback. The presenter reports the new state through
+                    // Play toggles playback. The presenter reports the new state through
                     // NotifyPlayStateChanged.
                     presenter.PlayStartStop();
                     break;

@@ -11,10 +11,6 @@ namespace ShogiExplorer.Controls
     {
         private MyStyle mystyle;
 
-        public MyContextMenuStrip()
-        {
-        }
-
         public MyContextMenuStrip(IContainer container)
             : base(container)
         {

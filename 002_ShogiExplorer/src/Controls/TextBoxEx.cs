@@ -16,10 +16,6 @@ namespace ShogiExplorer.Controls
         private int leftPadding;
         private int rightPadding;
 
-        public TextBoxEx()
-        {
-        }
-
         public TextBoxEx(IContainer container)
         {
             container.Add(this);

@@ -117,9 +117,7 @@ namespace ShogiExplorer.Controls
             ControlForeColor = LightControlForeColor,
             BackColor = SystemColors.Window,
             Shade0 = LightShade0,
-            Shade1 = Color.FromArgb(181, 201, 240),
             Shade2 = Color.FromArgb(133, 162, 220),
-            Shade3 = Color.FromArgb(80, 120, 190),
             Shade4 = Color.FromArgb(38, 77, 155),
         };
 
@@ -129,9 +127,7 @@ namespace ShogiExplorer.Controls
             ControlForeColor = Color.FromArgb(241, 241, 241),
             BackColor = Color.FromArgb(37, 37, 38),
             Shade0 = Color.FromArgb(0, 122, 204),
-            Shade1 = Color.FromArgb(62, 62, 66),
             Shade2 = Color.FromArgb(63, 63, 70),
-            Shade3 = Color.FromArgb(45, 45, 48),
             Shade4 = Color.FromArgb(0, 90, 158),
         };
 
@@ -174,9 +170,7 @@ namespace ShogiExplorer.Controls
         public Color ControlForeColor { get; set; }
         public Color BackColor { get; set; }
         public Color Shade0 { get; set; }
-        public Color Shade1 { get; set; }
         public Color Shade2 { get; set; }
-        public Color Shade3 { get; set; }
         public Color Shade4 { get; set; }
 
         /// <summary>

@@ -93,8 +93,6 @@ namespace ShogiExplorer.Dialogs
                     return SystemIcons.Error;
                 case MessageBoxIcon.Question:
                     return SystemIcons.Question;
-                case MessageBoxIcon.Information:
-                    return SystemIcons.Information;
                 default:
                     return null;
             }

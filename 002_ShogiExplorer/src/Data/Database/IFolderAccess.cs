@@ -13,7 +13,6 @@ namespace ShogiExplorer.Data.Database
         bool IsReadOnly { get; }
         void Create(string filename);
         void Open(string filename);
-        void Close();
         void AddEntry(string filename);
         void RemoveEntry(string filename);
         Stream OpenEntry(string filename);

@@ -26,22 +26,10 @@ namespace ShogiExplorer.Infrastructure.Shell
     {
         LARGEICON = 0x000000000,
         SMALLICON = 0x000000001,
-        OPENICON = 0x000000002,
-        SHELLICONSIZE = 0x000000004,
         PIDL = 0x000000008,
-        USEFILEATTRIBUTES = 0x000000010,
-        ADDOVERLAYS = 0x000000020,
         OVERLAYINDEX = 0x000000040,
         ICON = 0x000000100,
-        DISPLAYNAME = 0x000000200,
-        TYPENAME = 0x000000400,
-        ATTRIBUTES = 0x000000800,
-        ICONLOCATION = 0x000001000,
-        EXETYPE = 0x000002000,
         SYSICONINDEX = 0x000004000,
-        LINKOVERLAY = 0x000008000,
-        SELECTED = 0x000010000,
-        ATTR_SPECIFIED = 0x000020000,
     }
 
     /// <summary>
@@ -50,9 +38,6 @@ namespace ShogiExplorer.Infrastructure.Shell
     public enum HResult
     {
         S_OK = 0,
-        S_FALSE = 1,
-        E_NOTIMPL = unchecked((int)0x80004001),
-        E_FAIL = unchecked((int)0x80004005),
     }
 
     /// <summary>
@@ -61,8 +46,6 @@ namespace ShogiExplorer.Infrastructure.Shell
     public enum SHGDFIL
     {
         FINDDATA = 1,
-        NETRESOURCE = 2,
-        DESCRIPTIONID = 3,
     }
 
     /// <summary>
