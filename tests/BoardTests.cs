@@ -27,9 +27,13 @@ namespace ShogiExplorer.Tests
         {
             public void ClickAt(int x, int y)
             {
-                var e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-                OnMouseDown(e);
-                OnMouseClick(e);
+                Drag(x, y, x, y);
+            }
+
+            public void Drag(int x, int y, int toX, int toY)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, toX, toY, 0));
             }
         }
 
@@ -101,9 +105,16 @@ namespace ShogiExplorer.Tests
                 board.Notation = notation;
 
                 // the pawn cell of the piece box (two columns, king first), then square 5e
-                board.ClickAt(38 + 10, 476 + 3 * 41 + 10);
-                board.ClickAt(104 + 4 * 62 + 31, 22 + 4 * 68 + 34);
+                int boxX = 38 + 10, boxY = 476 + 3 * 41 + 10, x55 = 104 + 4 * 62 + 31, y55 = 22 + 4 * 68 + 34;
+                board.ClickAt(boxX, boxY);
+                board.ClickAt(x55, y55);
 
+                Assert.Equal(Piece.BFU, notation.Position.GetPiece(SQ55));
+
+                // dragged into the box and back onto the square that drag started from
+                board.Drag(x55, y55, boxX, boxY);
+                Assert.Equal(Piece.NO_PIECE, notation.Position.GetPiece(SQ55));
+                board.Drag(boxX, boxY, x55, y55);
                 Assert.Equal(Piece.BFU, notation.Position.GetPiece(SQ55));
             }
         }

@@ -130,6 +130,8 @@ namespace ShogiExplorer.Tests
             fm.KifuBaseSelectAll();
             ctx.RunUntil(() => fm.Progress == 100);
             Assert.Equal(new[] { "佐藤一郎", "山田太郎", "田中次郎" }, fm.KifuList.Select(k => k.BlackName).OrderBy(n => n, StringComparer.Ordinal));
+            // the properties of the listed .zip, which the store holds open
+            Assert.Equal(3, fm.GetFileProperty(item).NumberOfFile);
             fm.Destory();
         }
 

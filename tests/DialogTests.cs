@@ -73,6 +73,16 @@ namespace ShogiExplorer.Tests
         }
 
         [Fact]
+        public void LoadingAFileThatIsNoSavedSearchKeepsTheConditions()
+        {
+            var dialog = new SearchDialogPresenter(null);
+            dialog.Initialize();
+            var before = dialog.SearchParam;
+            Assert.Equal(Resources.errorFileRead_Text, Assert.Throws<InvalidDataException>(() => dialog.Load(Path.Combine(Data, "game1.kif"))).Message);
+            Assert.Same(before, dialog.SearchParam);
+        }
+
+        [Fact]
         public void SearchDialogClosedWithHandicapAllKeepsItsConditionsInSearchXml()
         {
             using (var dlg = new SearchDialog(null))

@@ -2379,7 +2379,7 @@ namespace ShogiBoard.Controls
 
 				// Releasing over the starting square or stand keeps the piece held, so the user
 				// can still move it with a second click.
-				if (area == BoardArea.BOARD && op.FromSquare == squareId)
+				if (area == BoardArea.BOARD && op.FromSquare == squareId && op.BoardArea == BoardArea.BOARD)
 					return;
 
 				if (area == BoardArea.RIGHT_STAND && op.Piece.ColorOf() == RightPlayerColor && op.BoardArea == BoardArea.RIGHT_STAND)
@@ -2519,7 +2519,7 @@ namespace ShogiBoard.Controls
 				// ドラッグ&ドロップ時に
 				// その位置でキャンセルしたい時
 
-				if (area == BoardArea.BOARD && op.FromSquare == squareId)
+				if (area == BoardArea.BOARD && op.FromSquare == squareId && op.BoardArea == BoardArea.BOARD)
 					return;
 
 				if (area == BoardArea.RIGHT_STAND && op.Piece.ColorOf() == RightPlayerColor && op.BoardArea == BoardArea.RIGHT_STAND)

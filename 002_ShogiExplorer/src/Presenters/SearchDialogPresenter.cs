@@ -163,7 +163,8 @@ namespace ShogiExplorer.Presenters
 		/// <param name="filename">ファイル名</param>
 		public void Load(string filename)
 		{
-			SearchParam = SearchParam.Load(filename);
+			// 読めなければ今の条件のまま例外にする
+			SearchParam = SearchParam.Load(filename) ?? throw new System.IO.InvalidDataException(Properties.Resources.errorFileRead_Text);
 		}
 	}
 }

@@ -328,6 +328,15 @@ namespace ShogiExplorer.Properties {
         /// <summary>
         ///   対象 に一致する型 System.String のローカライズされた文字列を検索します。
         /// </summary>
+        public static string errorFileRead_Text {
+            get {
+                return ResourceManager.GetString("errorFileRead_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   対象 に一致する型 System.String のローカライズされた文字列を検索します。
+        /// </summary>
         public static string errorFolderFound_Text {
             get {
                 return ResourceManager.GetString("errorFolderFound_Text", resourceCulture);

@@ -309,7 +309,17 @@ namespace ShogiExplorer.Domain.FileMng
             else if (ext == ".zip")
             {
                 info.Kind = FilePropertyInfo.FileKind.ZipFile;
-                info.NumberOfFile = FileSystemItem.CountZipEntries(info.Path);
+                // 一覧中のzipは更新モードで開いたままでほかから開けないので、開いている棋譜の集まりに聞く
+                if (kifuBase != null && kifuBase.FilePath == info.Path && !kifuBase.IsSearch)
+                {
+                    info.NumberOfFile = kifuBase.Data.Count;
+                }
+                else
+                {
+                    // 数えられなければCountと同じく-1
+                    try { info.NumberOfFile = FileSystemItem.CountZipEntries(info.Path); }
+                    catch (IOException) { info.NumberOfFile = -1; }
+                }
             }
             else if (Directory.Exists(info.Path))
             {
