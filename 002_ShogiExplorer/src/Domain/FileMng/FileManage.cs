@@ -317,8 +317,14 @@ namespace ShogiExplorer.Domain.FileMng
                 else
                 {
                     // 数えられなければCountと同じく-1
-                    try { info.NumberOfFile = FileSystemItem.CountZipEntries(info.Path); }
-                    catch (IOException) { info.NumberOfFile = -1; }
+                    try
+                    {
+                        info.NumberOfFile = FileSystemItem.CountZipEntries(info.Path);
+                    }
+                    catch (IOException)
+                    {
+                        info.NumberOfFile = -1;
+                    }
                 }
             }
             else if (Directory.Exists(info.Path))
