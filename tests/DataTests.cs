@@ -130,7 +130,11 @@ namespace ShogiExplorer.Tests
             fm.KifuBaseSelectAll();
             ctx.RunUntil(() => fm.Progress == 100);
             Assert.Equal(new[] { "佐藤一郎", "山田太郎", "田中次郎" }, fm.KifuList.Select(k => k.BlackName).OrderBy(n => n, StringComparer.Ordinal));
-            // the properties of the listed .zip, which the store holds open
+            // the properties of the listed .zip, which the store holds open, count all its games, a search on or not
+            Assert.Equal(3, fm.GetFileProperty(item).NumberOfFile);
+            fm.KifuBaseSearch(new SearchParam { BlackName = "山田太郎" });
+            ctx.RunUntil(() => fm.Progress == 100);
+            Assert.Single(fm.KifuList);
             Assert.Equal(3, fm.GetFileProperty(item).NumberOfFile);
             fm.Destory();
         }

@@ -124,6 +124,16 @@ namespace ShogiExplorer.Domain
 		}
 
 		/// <summary>
+		///     開いている棋譜DBを探す
+		/// </summary>
+		/// <param name="filename">ファイル名</param>
+		/// <returns>共有している棋譜DB（開いていなければnull）</returns>
+		public static ICacheBase Find(string filename)
+		{
+			return DatabaseMng.mng.databaseList.Find(filename)?.Kifubase;
+		}
+
+		/// <summary>
 		///     DBのリスト
 		/// </summary>
 		DatabaseList databaseList = new DatabaseList();

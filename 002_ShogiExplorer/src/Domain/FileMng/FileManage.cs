@@ -309,10 +309,11 @@ namespace ShogiExplorer.Domain.FileMng
             else if (ext == ".zip")
             {
                 info.Kind = FilePropertyInfo.FileKind.ZipFile;
-                // 一覧中のzipは更新モードで開いたままでほかから開けないので、開いている棋譜の集まりに聞く
-                if (kifuBase != null && kifuBase.FilePath == info.Path && !kifuBase.IsSearch)
+                // 開いているzipは更新モードで開いたままでほかから開けないので、共有している棋譜の集まりに聞く（検索中でも全件）
+                ICacheBase opened = DatabaseMng.Find(info.Path);
+                if (opened != null)
                 {
-                    info.NumberOfFile = kifuBase.Data.Count;
+                    info.NumberOfFile = opened.Data.Count;
                 }
                 else
                 {
