@@ -125,10 +125,10 @@ namespace Classify {
         /// </summary>
         /// <param name="pos"></param>
         public void SetData(Position pos) {
+            history.Clear();
             for(var sq = Square.SQ_91; sq < Square.Nb; sq++) {
                 if(pos.Board[(int)sq] != Piece.NoPiece) {
-                    // Dictionary.Add throws if the history already holds entries, so this must run
-                    // on a fresh history.
+                    // The history is cleared above, so Dictionary.Add starts from an empty history.
                     history.Add(new PiecePos(sq, pos.Board[(int)sq]), 0);
                 }
             }
