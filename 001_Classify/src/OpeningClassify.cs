@@ -765,10 +765,10 @@ namespace Classify
                 // The rook leaves its start square before it ever moves vertically
                 // (BlackRookTate), and the king, now and at its early position, stays on or right
                 // of the rook's new file. Either no bishop was taken yet, or the early king
-                // position passed the square threshold.
+                // position stands on file 4 or lower (for White, file 6 or higher).
                 if ((pos.LastMove.Piece == Piece.BRook && pos.LastMove.From == (Square)0x46) && pos.Number < this.MoveHistory.BlackRookTate &&
                 pos.BlackKingPos.FileOf() >= pos.LastMove.To.FileOf() && this.BlackKingPos40.FileOf() >= pos.LastMove.To.FileOf() &&
-                (pos.Number < this.MoveHistory.BlackCaptureBishop || this.BlackKingPos40 >= (Square)5) &&
+                (pos.Number < this.MoveHistory.BlackCaptureBishop || this.BlackKingPos40.FileOf() >= 5) &&
                 !bgroup.HasFlag(StrategyGroupType.振り飛車) && wgroup.HasFlag(StrategyGroupType.振り飛車))
                 {
                     result = true;
@@ -782,7 +782,7 @@ namespace Classify
             {
                 if ((pos.LastMove.Piece == Piece.WRook && pos.LastMove.From == (Square)0x0a) && pos.Number < this.MoveHistory.WhiteRookTate &&
                 pos.WhiteKingPos.FileOf() <= pos.LastMove.To.FileOf() && this.WhiteKingPos40.FileOf() <= pos.LastMove.To.FileOf() &&
-                (pos.Number < this.MoveHistory.WhiteCaptureBishop || this.WhiteKingPos40 <= (Square)3) &&
+                (pos.Number < this.MoveHistory.WhiteCaptureBishop || this.WhiteKingPos40.FileOf() <= 3) &&
                 !wgroup.HasFlag(StrategyGroupType.振り飛車) && bgroup.HasFlag(StrategyGroupType.振り飛車))
                 {
                     result = true;
