@@ -70,6 +70,7 @@ namespace Classify
                 originalCastleData = CastleData.Load(filename);
                 originalCastleData.UpdateData();
                 loadFileName = filename;
+                userFilneName = string.Empty;
             }
         }
 
