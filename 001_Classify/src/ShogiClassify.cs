@@ -56,6 +56,7 @@ namespace Classify
             // The static data is loaded first, then the instance is created, presumably so it sees
             // the loaded tables.
             this.castleData = new SCastleData();
+            this.strategyData = new SStrategyData();
 
             try
             {
@@ -136,8 +137,8 @@ namespace Classify
         }
 
         /// <summary>
-        /// Unlike Classifying, this never stops early and reads strategyData, which LoadData never
-        /// assigns.
+        /// Unlike Classifying, this never stops early and reads strategyData, which LoadData
+        /// creates.
         /// </summary>
         private void ClassifyingOld(IEnumerable<IMove> moves, ClassificationData data, Position pos)
         {
