@@ -667,7 +667,7 @@ namespace Classify
 				kingFile = 8 - history.WhiteKingPos40.FileOf();
 				rookTate51 = history.WhiteRookTate;
 				captureBishop = history.WhiteCaptureBishop;
-				pawnAite = history.GetData((Square)42, Piece.BPawn);
+				pawnAite = history.GetData((Square)38, Piece.BPawn);
 				aiteSilver = history.GetData((Square)50, Piece.BSilver);
 			}
 
