@@ -207,6 +207,7 @@ namespace ShogiExplorer.Controls
                 OnItemSelectionChanged(new CustomListViewItemSelectionChangedEventArgs(false, -1));
             }
             top = 0;
+            vScrollBar.Value = 0;
             MakeItems();
             UpdateScrollBar();
             Invalidate();
@@ -343,7 +344,7 @@ namespace ShogiExplorer.Controls
                 if (newItem.Control != null)
                 {
                     newItem.Control.Top = height;
-                    newItem.Control.Left = hScrollBar.Value;
+                    newItem.Control.Left = -hScrollBar.Value;
                     newItem.Control.Width = Width - vScrollBar.Width;
 
                     // Only a control the adapter newly created goes through AddControl. A reused
@@ -367,8 +368,8 @@ namespace ShogiExplorer.Controls
                 CustomListViewItem x = items[i];
                 if (x.Control != null)
                 {
-                    if (x.Control.Focused && items.Count != 0)
-                        items[0].Control.Focus();
+                    if (x.Control.Focused && tmp.Count != 0)
+                        tmp[0].Control.Focus();
                     Controls.Remove(x.Control);
                 }
                 x.Dispose();
@@ -434,7 +435,7 @@ namespace ShogiExplorer.Controls
                 if (x.Control != null)
                 {
                     x.Control.Top = height;
-                    x.Control.Left = hScrollBar.Value;
+                    x.Control.Left = -hScrollBar.Value;
                     x.Control.Width = Width - vScrollBar.Width;
                     height += x.Control.Height + 1;
 
@@ -786,6 +787,7 @@ namespace ShogiExplorer.Controls
                                     int from = Math.Min(item.No, lastSelected);
                                     int to = Math.Max(item.No, lastSelected);
                                     for (int i = from; i <= to; i++) SelectedIndices.Add(i);
+                                    OnItemSelectionChanged(new CustomListViewItemSelectionChangedEventArgs(true, item.No));
                                 }
                             }
                         }
@@ -884,13 +886,9 @@ namespace ShogiExplorer.Controls
         #region Private methods.
         private void updateScale()
         {
-            using (Graphics g = this.CreateGraphics())
-            {
-                // The ratio of the current to the base font dimensions, multiplied by the dpi over
-                // 96.
-                scaleWidth = ((this.CurrentAutoScaleDimensions.Width / this.dimension.Width) * g.DpiX / 96.0f);
-                scaleHeight = ((this.CurrentAutoScaleDimensions.Height / this.dimension.Height) * g.DpiY / 96.0f);
-            }
+            // The ratio of the current to the base font dimensions, which already follow the dpi.
+            scaleWidth = this.CurrentAutoScaleDimensions.Width / this.dimension.Width;
+            scaleHeight = this.CurrentAutoScaleDimensions.Height / this.dimension.Height;
         }
         /// <summary>
         /// The vertical bar spans the full height and the horizontal bar stops at it. Rows are
