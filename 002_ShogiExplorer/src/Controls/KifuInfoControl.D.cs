@@ -792,7 +792,7 @@ namespace ShogiExplorer.Controls
 				// Each lookup receives the current colour as its fallback, so a theme can override
 				// just some of these colours.
 				ForeColor = theme.KifuListView.GetColor("ForeColor", this.ForeColor, theme);
-				BackColor = theme.KifuListView.GetColor("BackColor", this.BackColor, theme);
+				BackColor = theme.KifuListView.GetColor("BackColor", base.BackColor, theme);
 				mouseOverColor = theme.KifuListView.GetColor("MouseOverColor", this.mouseOverColor, theme);
 				selectColor = theme.KifuListView.GetColor("ItemSelected", this.selectColor, theme);
 			}

@@ -143,7 +143,7 @@ namespace ShogiExplorer.Controls
 			if (theme != null)
 			{
 				this.ForeColor = theme.ListView.GetColor("ForeColor", this.ForeColor, theme);
-				this.BackColor = theme.ListView.GetColor("BackColor", this.BackColor, theme);
+				this.BackColor = theme.ListView.GetColor("BackColor", base.BackColor, theme);
 
 				mouseOverColor = theme.ListView.GetColor("MouseOverColor", mouseOverColor, theme);
 				selectColor = theme.ListView.GetColor("ItemSelected", selectColor, theme);
