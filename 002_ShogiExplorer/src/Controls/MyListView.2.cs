@@ -221,8 +221,11 @@ namespace ShogiExplorer.Controls
             }
             set
             {
+                list[index].Owner = null;
+                value.Owner = this.owner;
+                value.Index = index;
                 list[index] = value;
-                // The replaced header keeps its Owner and the new one gets neither Owner nor
+                // The replaced header is detached and the new one takes the Owner and its
                 // Index.
                 this.owner.UpdateColumnHeader();
             }
@@ -236,8 +239,7 @@ namespace ShogiExplorer.Controls
             }
             set
             {
-                list[index] = (MyListViewColumnHeader)value;
-                this.owner.UpdateColumnHeader();
+                this[index] = (MyListViewColumnHeader)value;
             }
         }
 
@@ -249,17 +251,14 @@ namespace ShogiExplorer.Controls
             return list.IndexOf(item);
         }
 
-        /// <summary>
-        /// Insert and RemoveAt bypass ownership, Index renumbering and the owner refresh.
-        /// </summary>
         void IList<MyListViewColumnHeader>.Insert(int index, MyListViewColumnHeader item)
         {
-            list.Insert(index, item);
+            Insert(index, item);
         }
 
         void IList<MyListViewColumnHeader>.RemoveAt(int index)
         {
-            list.RemoveAt(index);
+            RemoveAt(index);
         }
 
         /// <summary>
@@ -365,7 +364,14 @@ namespace ShogiExplorer.Controls
 
         public void Insert(int index, object value)
         {
-            list.Insert(index, (MyListViewColumnHeader)value);
+            MyListViewColumnHeader item = (MyListViewColumnHeader)value;
+            list.Insert(index, item);
+            item.Owner = this.owner;
+            for (int i = 0; i < list.Count; i++)
+            {
+                list[i].Index = i;
+            }
+            this.owner.UpdateColumnHeader();
         }
 
         void System.Collections.IList.Remove(object value)
@@ -375,7 +381,14 @@ namespace ShogiExplorer.Controls
 
         public void RemoveAt(int index)
         {
+            MyListViewColumnHeader item = list[index];
             list.RemoveAt(index);
+            item.Owner = null;
+            for (int i = 0; i < list.Count; i++)
+            {
+                list[i].Index = i;
+            }
+            this.owner.UpdateColumnHeader();
         }
     }
 
