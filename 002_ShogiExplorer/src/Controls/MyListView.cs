@@ -172,6 +172,7 @@ namespace ShogiExplorer.Controls
             }
             // A new data set always starts at the first row.
             top = 0;
+            vScrollBar.Value = 0;
             MakeItems();
             UpdateScrollBar();
             Invalidate();
@@ -526,7 +527,7 @@ namespace ShogiExplorer.Controls
             headerControl.Invalidate();
             foreach (CustomListViewItem item in items)
             {
-                item.Control.Invalidate();
+                item.Control?.Invalidate();
             }
             NativeWin.EndControlUpdate(this);
         }
@@ -630,13 +631,10 @@ namespace ShogiExplorer.Controls
         /// </summary>
         private void UpdateScale()
         {
-            using (Graphics g = this.CreateGraphics())
-            {
-                // Ratio of the current auto-scale size to the size captured at construction, times
-                // the screen DPI over 96. Example: the same font at 144 DPI gives 1.5.
-                scaleWidth = (CurrentAutoScaleDimensions.Width / dimension.Width) * g.DpiX / 96;
-                scaleHeight = (CurrentAutoScaleDimensions.Height / dimension.Height) * g.DpiY / 96;
-            }
+            // Ratio of the current auto-scale size to the size captured at construction, which
+            // already follows the screen DPI. Example: the same font at 144 DPI gives 1.5.
+            scaleWidth = CurrentAutoScaleDimensions.Width / dimension.Width;
+            scaleHeight = CurrentAutoScaleDimensions.Height / dimension.Height;
 
         }
 
@@ -979,6 +977,7 @@ namespace ShogiExplorer.Controls
                                 {
                                     SelectedIndices.Add(no);
                                 }
+                                OnItemSelectionChanged(new CustomListViewItemSelectionChangedEventArgs(true, clickedItem1.No));
                             }
                         }
                         break;
