@@ -50,7 +50,7 @@ namespace ShogiExplorer.Controls
             var item = optionList[position];
 
             // controlを選択する
-            if (item.GetType() == typeof(OptionCombo) || item.GetType() == typeof(OptionIntCombo))
+            if (item is OptionCombo || item is OptionIntCombo)
             {
                 var combo = CreateControl<ComboControl>(ctrl);
                 combo.Option = item;
