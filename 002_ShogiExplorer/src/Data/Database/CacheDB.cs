@@ -1066,9 +1066,10 @@ namespace ShogiExplorer.Data.Database
 
         /// <summary>
         /// Runs on a worker thread started by Search. It filters and orders the store's full list,
-        /// then appends matches to dataList. Progress and select events are posted back through
-        /// syncContext, so handlers run on the thread that created this object. The final post
-        /// resets state to IDLE only when the search was not cancelled.
+        /// then posts the matches back in batches, which are appended to dataList together with
+        /// the progress and select events. Posts go through syncContext, so handlers run on the
+        /// thread that created this object. The final post resets state to IDLE only when the
+        /// search was not cancelled.
         /// </summary>
         private void search_thread()
         {
@@ -1077,8 +1078,9 @@ namespace ShogiExplorer.Data.Database
 
             var infoCount = this.kifuBase.Data.Count;
             var startNo = 0;
-            var endNo = infoCount - 1;
+            var endNo = 0;
             var no = 0;
+            var batch = new List<IKifuData>();
             long ticks = DateTime.Now.Ticks;
             foreach (var d in query)
             {
@@ -1093,24 +1095,23 @@ namespace ShogiExplorer.Data.Database
                         // from PositionSearch, so it changes the object that kifuBase.Data also
                         // exposes.
                         d.Number = index;
-                        dataList.Add(d);
+                        batch.Add(d);
                     }
                 }
                 else
                 {
-                    dataList.Add(d);
+                    batch.Add(d);
                 }
                 // Cancellation is checked after the current record has been added. A cancelled run
-                // can therefore leave one extra match in dataList.
+                // can therefore leave one extra match in the pending batch.
                 if (is_cancel)
 				{
                     break;
 				}
                 no++;
-                // endNo starts at infoCount - 1 and then grows by one per matched record. The
-                // start/end pair in the event args is therefore a moving window, not an index into
-                // kifuBase.Data.
-                endNo++;
+                // endNo is the count of matches found so far, so the start/end pair in the event
+                // args indexes the records of dataList reported by that event.
+                endNo = startNo + batch.Count;
                 // An event is posted once the window has run more than NotifyCount (500) records
                 // past startNo, or once more than NotifyTime ticks have passed. NotifyTime is
                 // 5,000,000 ticks, which is 0.5 s, since a tick is 100 ns.
@@ -1121,6 +1122,8 @@ namespace ShogiExplorer.Data.Database
                     // 100 until the final post sets it to 100.
                     progress = (no * 100) / infoCount;
                     KifuBaseSelectEventArgs arg = new KifuBaseSelectEventArgs(startNo, endNo - 1, progress);
+                    var items = batch;
+                    batch = new List<IKifuData>();
                     syncContext.Post((state) =>
                     {
                         // is_cancel is read again on the UI thread, because a cancel can land
@@ -1128,6 +1131,7 @@ namespace ShogiExplorer.Data.Database
                         // are dropped.
                         if (!is_cancel)
                         {
+                            dataList.AddRange(items);
                             this.OnSelectCallback(state as KifuBaseSelectEventArgs);
                         }
                     }, arg);
@@ -1141,6 +1145,7 @@ namespace ShogiExplorer.Data.Database
                 {
                     this.state = KifuBaseState.IDLE;
                     progress = 100;
+                    dataList.AddRange(batch);
                     this.OnSelectCallback(new KifuBaseSelectEventArgs(startNo, endNo - 1, 100));
                 }
             }, null);
