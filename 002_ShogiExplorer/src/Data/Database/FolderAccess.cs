@@ -103,7 +103,7 @@ namespace ShogiExplorer.Data.Database
         public Stream OpenEntry(string filename)
         {
             // FileMode.Open throws when the entry does not exist.
-            var stream = new FileStream(Path.Combine(path, filename), FileMode.Open);
+            var stream = new FileStream(Path.Combine(path, filename), FileMode.Open, FileAccess.Read);
             return stream;
         }
 

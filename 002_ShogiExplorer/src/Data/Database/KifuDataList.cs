@@ -64,7 +64,7 @@ namespace ShogiExplorer.Data.Database
         {
             KifuDataList data;
 
-            using (Stream file = new FileStream(filename, FileMode.Open))
+            using (Stream file = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
                 // With SkipConstructor, Version is only whatever the file holds. A file missing
                 // the field reads as 0 and is rejected.
