@@ -675,9 +675,9 @@ namespace ShogiExplorer.Data.Database
             while (!is_cancel && noCounter < allCount)
             {
                 ShogiLib.SNotation notation = new ShogiLib.SNotation();
-                KifuData kifudata = kifuDataList[noCounter];
                 try
                 {
+                    KifuData kifudata = kifuDataList[noCounter];
                     // Only the parse runs on the worker thread. Updating the record and
                     // classifying it are posted to the UI thread, so list rows are only mutated
                     // there.
@@ -765,9 +765,14 @@ namespace ShogiExplorer.Data.Database
 
                 try
                 {
-                    // Remove(IKifuData) deletes the file and mutates kifuDataList from this worker
-                    // thread.
-                    Remove(kifu);
+                    // The file is deleted on this worker thread, and the record is removed from
+                    // kifuDataList on the UI thread.
+                    folderAccess.RemoveEntry(kifu.FileName);
+                    var removeName = kifu.FileName;
+                    syncContext.Post((object state) =>
+                    {
+                        kifuDataList.RemoveAll(x => x.FileName == removeName);
+                    }, null);
 
                     // Computed before i is incremented, so a per-item post shows 0% for the first
                     // item and never reaches 100%. The final post sends 100.
@@ -800,6 +805,8 @@ namespace ShogiExplorer.Data.Database
             {
                 // Unlike add and select, this final post runs even after a cancel and reports how
                 // many items succeeded.
+                if (this.state == KifuBaseState.NONE)
+                    return;
                 this.state = KifuBaseState.IDLE;
                 progress = 100;
 
@@ -910,6 +917,8 @@ namespace ShogiExplorer.Data.Database
             // 処理終了
             syncContext.Post((object state) =>
             {
+                if (this.state == KifuBaseState.NONE)
+                    return;
                 this.state = KifuBaseState.IDLE;
                 progress = 100;
 
