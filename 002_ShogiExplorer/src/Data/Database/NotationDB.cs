@@ -424,7 +424,14 @@ namespace ShogiExplorer.Data.Database
 
             // The in-memory list is updated directly so the UI stays consistent without a
             // re-query.
-            kifudataList.RemoveAll(x => x.No == no);
+            if (Thread.CurrentThread == workder_tread)
+            {
+                syncContext.Post(s => kifudataList.RemoveAll(x => x.No == no), null);
+            }
+            else
+            {
+                kifudataList.RemoveAll(x => x.No == no);
+            }
 
             // タグ削除
             connection.Table<TagMap>().Delete(x => x.NotationId == no);
@@ -843,7 +850,7 @@ namespace ShogiExplorer.Data.Database
             int startNo = 0;
             // startNo and endNo bound the range of list rows not yet reported. Without a position
             // filter the whole result is one range, 0..total-1.
-            int endNo = total - 1;
+            int endNo = total;
 
             if (string.IsNullOrEmpty(search_param.Position))
             {
@@ -852,8 +859,8 @@ namespace ShogiExplorer.Data.Database
             }
             else
             {
-                // Position search: endNo counts scanned records, not matches, so the notified
-                // range can point beyond the rows actually added.
+                // Position search: endNo counts the rows actually added, so each notified range
+                // covers only matches.
                 endNo = startNo;
                 var lasttime = DateTime.Now.Ticks;
                 var position_search_param = search_param.GetPositionSearchParam();
@@ -869,10 +876,11 @@ namespace ShogiExplorer.Data.Database
                         {
                             record.Number = res;
                             kifudataList.Add(record);
+                            endNo++;
                         }
 
                         // 通知
-                        if (++endNo - startNo > NotifyCount || DateTime.Now.Ticks - lasttime > NotifyTime)
+                        if (endNo - startNo > NotifyCount || DateTime.Now.Ticks - lasttime > NotifyTime)
                         {
                             // progress is the integer percentage before this item: i=250 of
                             // total=1000 gives 25.
@@ -1546,8 +1554,8 @@ namespace ShogiExplorer.Data.Database
                     System.Uri uri1 = new Uri(this.FilePath);
                     System.Uri uri2 = new Uri(filename);
                     // The stored path is relative to the DB file. For example, DB C:\a\db.kdb and
-                    // file C:\a\k\x.kif give "k\x.kif". Uri escaping such as %20 is kept as it is.
-                    var relative = uri1.MakeRelativeUri(uri2).ToString().Replace('/', '\\');
+                    // file C:\a\k\x.kif give "k\x.kif". Uri escaping such as %20 is undone.
+                    var relative = Uri.UnescapeDataString(uri1.MakeRelativeUri(uri2).ToString()).Replace('/', '\\');
                     record.FileName = relative;
                 }
                 else
