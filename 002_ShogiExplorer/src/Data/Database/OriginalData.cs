@@ -32,7 +32,7 @@ namespace ShogiExplorer.Data.Database
         /// <param name="filename"></param>
         public void Store(string filename)
         {
-            using (FileStream input = new FileStream(filename, FileMode.Open))
+            using (FileStream input = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
               // Only compresses when the file is larger than the size already stored, so an equal
               // or smaller file leaves Data unchanged.
@@ -70,7 +70,14 @@ namespace ShogiExplorer.Data.Database
                 {
                     buffer = new byte[Size];
                     // Relies on Size to hold the uncompressed length recorded by Store.
-                    sr.Read(buffer, 0, Size);
+                    int total = 0;
+                    while (total < Size)
+                    {
+                        int n = sr.Read(buffer, total, Size - total);
+                        if (n == 0)
+                            break;
+                        total += n;
+                    }
                     return buffer;
                 }
             }
