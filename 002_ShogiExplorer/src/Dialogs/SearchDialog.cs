@@ -321,14 +321,15 @@ namespace ShogiExplorer.Dialogs {
         /// <param name="e">イベント</param>
         private void nendoButton_Click(object sender, EventArgs e) {
             var today = DateTime.Now;
-            // The range runs from April 1 of today's calendar year to March 31 of the next. For
-            // example, year Y gives Y/4/1 through (Y+1)/3/31.
-            dateEdit1.StartDate = new DateTime(today.Year, 4, 1);
+            // The range runs from April 1 of the fiscal year containing today to March 31 of the
+            // next calendar year. For example, fiscal year Y gives Y/4/1 through (Y+1)/3/31.
+            var year = (today.Month < 4) ? today.Year - 1 : today.Year;
+            dateEdit1.StartDate = new DateTime(year, 4, 1);
             //9999年だったら丸める
-            if (today.Year == 9999) {
+            if (year == 9999) {
                 dateEdit1.EndDate = DateTime.MaxValue;
             } else {
-                dateEdit1.EndDate = new DateTime(today.Year + 1, 3, 31);
+                dateEdit1.EndDate = new DateTime(year + 1, 3, 31);
             }
         }
 
