@@ -40,7 +40,7 @@ namespace ShogiExplorer.Domain
                 if (string.IsNullOrEmpty(argument))
                 {
                     // With no argument template, the viewer gets only the file path.
-                    argument = path;
+                    argument = "\"" + path + "\"";
                 }
                 else
                 {
