@@ -123,7 +123,7 @@ namespace ShogiExplorer.Domain
             move.FromSquare = (byte)move_.From;
             move.Piece = (ShogiLib.Piece)(byte)move_.Piece;
             move.CapturePiece = (ShogiLib.Piece)(byte)move_.CapturePiece;
-            move.MoveType = ShogiLib.MoveType.SAME;;
+            move.MoveType = ShogiLib.MoveType.NORMAL;
             // Each Classify flag is mapped onto the matching ShogiLib move type bit before
             // formatting.
             if (move_.MoveFlag.HasFlag(Classify.MoveFlag.Drop))
