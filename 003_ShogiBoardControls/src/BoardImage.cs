@@ -46,7 +46,8 @@ namespace ShogiBoard.Controls
         private void loadImage(Bitmap bitmap, int level)
         {
             var lockBits = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height),
-                ImageLockMode.ReadOnly, bitmap.PixelFormat);
+                ImageLockMode.ReadOnly, bitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format24bppRgb
+                    ? bitmap.PixelFormat : System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             // GDI+ stores pixels as B, G, R(, A). Only 24bpp is uploaded as three bytes; every
             // other format is read as four bytes per pixel. 24bpp rows are padded to 4 bytes,
