@@ -235,6 +235,7 @@ namespace ShogiBoard.Controls
 		{
 			// The flag must be cleared before UpdateAll, or UpdateAll would return at once.
 			beginUpdate = false;
+			UpdateColumnHeader();
 			base.EndUpdate();
 			UpdateAll();
 		}
