@@ -59,6 +59,27 @@ namespace ShogiExplorer.Tests
         }
 
         [Fact]
+        public void NewDataStartsAtTheTopWithTheFocusOnARowLeft()
+        {
+            using (var form = new BaseForm { Width = 600, Height = 400 })
+            {
+                var adapter = new KifuListViewAdapter();
+                var list = ShowList(form, adapter, 50);
+                var bar = list.Controls.OfType<VScrollBar>().Single();
+                bar.Value = 10;
+                adapter.SetData(Enumerable.Range(0, 40).Select(i => (IKifuData)new KifuData(i, "new" + i + ".kif")).ToList());
+                Assert.Equal(0, bar.Value);
+
+                // Fewer rows than are shown, with the focus on a row that goes away.
+                var rows = list.Controls.OfType<KifuInfoControl>().OrderBy(r => r.Top).ToList();
+                Assert.True(rows.Last().Focus());
+                adapter.SetData(Enumerable.Range(0, 2).Select(i => (IKifuData)new KifuData(i, "new" + i + ".kif")).ToList());
+                Assert.Equal(2, list.Controls.OfType<KifuInfoControl>().Count());
+                Assert.True(list.Controls.OfType<KifuInfoControl>().OrderBy(r => r.Top).First().Focused);
+            }
+        }
+
+        [Fact]
         public void DarkStyleAndThemeReachTheListAndItsRows()
         {
             string file = Path.Combine(Path.GetTempPath(), "ui-theme-" + Guid.NewGuid() + ".xml");
@@ -77,8 +98,14 @@ namespace ShogiExplorer.Tests
                     Assert.All(list.Controls.OfType<KifuInfoControl>(), r => Assert.Equal(ThemeColor.Dark.ControlForeColor, r.ForeColor));
 
                     // A theme file overrides the style's colours, also with a colour named from the light table.
+                    // A row selected meanwhile goes back to the rows' colour once it is no longer selected.
+                    var rows = list.Controls.OfType<KifuInfoControl>().OrderBy(r => r.Top).ToList();
+                    Click(rows[0]);
                     themeComp.ThemeXML = file;
                     form.UpdateStyle();
+                    Click(rows[1]);
+                    Assert.False(rows[0].Selected);
+                    Assert.Equal(list.BackColor, rows[0].BackColor);
                     Assert.Equal(System.Drawing.Color.FromArgb(0x10, 0x20, 0x30).ToArgb(), list.BackColor.ToArgb());
                     Assert.Equal(ThemeColor.LightShade0, list.ForeColor);
 
