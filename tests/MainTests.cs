@@ -45,6 +45,25 @@ namespace ShogiExplorer.Tests
         }
 
         [Fact]
+        public void ExternalProgramGetsAPathWithASpaceAsOneArgument()
+        {
+            var game = Path.Combine(dir, "my games", "game1.kif");
+            Directory.CreateDirectory(Path.GetDirectoryName(game));
+            File.Copy(Path.Combine(Data, "game1.kif"), game);
+            var program = Path.Combine(dir, "viewer");
+            var received = Path.Combine(dir, "received.txt");
+            File.WriteAllText(program, "#!/bin/sh\nprintf '%s\\n' \"$#\" \"$1\" > " + received + ".part && mv " + received + ".part " + received + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + program).WaitForExit();
+            Settings.AppSettings.ExternalGUIPath = program;
+            Settings.AppSettings.ExternalGUIArgument = string.Empty;
+
+            presenter.ExceExteranlGUI(game);
+
+            ctx.RunUntil(() => File.Exists(received));
+            Assert.Equal(new[] { "1", game }, File.ReadAllLines(received));
+        }
+
+        [Fact]
         public void SelectingAFolderListsItsGames()
         {
             OpenGames();
