@@ -10,7 +10,7 @@ using Xunit;
 namespace ShogiExplorer.Tests
 {
     /// <summary>
-    /// 003's board and control panel, used as 002's forms use them. The board needs an X display
+    /// ShogiBoardControls' board and control panel, used as the program's forms use them. The board needs an X display
     /// with GLX (xvfb-run).
     /// </summary>
     public class BoardTests

@@ -4,7 +4,7 @@ using Xunit;
 namespace ShogiExplorer.Tests
 {
     /// <summary>
-    /// 001_Classify through the calls 002 makes: ShogiClassify with the data shipped beside Classify.dll
+    /// Classify through the calls the program makes: ShogiClassify with the data shipped beside Classify.dll
     /// (read with MONO_IOMAP=all), and PositionSearch.
     /// </summary>
     public class ClassifyTests
