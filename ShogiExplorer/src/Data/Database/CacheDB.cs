@@ -849,11 +849,10 @@ namespace ShogiExplorer.Data.Database
                 }
                 else
                 {
-                    // The end date is widened to the last day of its month. For example,
-                    // 2020-03-15 becomes 2020-04-14? No: AddMonths(+1).AddDays(-1) from the 15th
-                    // gives the 14th of the next month. It is a true month end only when EndDate
-                    // falls on the 1st, as in 2020-03-01 → 2020-03-31. The comparison includes
-                    // only midnight of that day, because endDate carries no time part.
+                    // The end date is widened to the last day of its month: SearchDate keeps no
+                    // day, so EndDate falls on the 1st, as in 2020-03-01 → 2020-03-31. The
+                    // comparison includes only midnight of that day, because endDate carries no
+                    // time part.
                     endDate = endDate.AddMonths(+1).AddDays(-1);
                 }
                 match = (data.Date.Ticks >= startDate.Ticks) && (data.Date.Ticks <= endDate.Ticks);

@@ -1137,8 +1137,8 @@ namespace ShogiExplorer.Data.Database
                 var query = string.Empty;
                 switch (param.ResultCond)
                 {
-                    // The ResultId values follow notation.WinColor as stored at 1417: 0 black win,
-                    // 1 white win, 2 draw.
+                    // The ResultId values follow notation.WinColor as the import stores it: 0 black
+                    // win, 1 white win, 2 draw.
                     case ResultCondition.BlackWin: query = "n.ResultId = 0"; break;
                     case ResultCondition.WhiteWin: query = "n.ResultId = 1"; break;
                     case ResultCondition.Draw: query = "n.ResultId = 2"; break;
@@ -1309,8 +1309,8 @@ namespace ShogiExplorer.Data.Database
             var list = param as IList<int>;
             int count = 0;
             int total = list.Count;
-            // All deletes run in one transaction. Only 1226 commits it, so an exception outside
-            // the per-item try would leave it open.
+            // All deletes run in one transaction. Only the Commit below ends it, so an exception
+            // outside the per-item try would leave it open.
             connection.BeginTransaction();
 
             foreach (var id in list)
@@ -1422,7 +1422,7 @@ namespace ShogiExplorer.Data.Database
 
         private int OpeningIdFromName(string text)
         {
-            // -1 means "no opening"; the merge path at 1444 refills only a negative Id.
+            // -1 means "no opening"; merging into an existing record refills only a negative Id.
             if (string.IsNullOrEmpty(text)) { return -1; }
             int id;
             var q = connection.Query<Opening>("SELECT * FROM Opening WHERE Text = ?", text);
