@@ -165,10 +165,7 @@ namespace Classify {
                 if (item.IsMove() && item.MoveFlag != MoveFlag.Pass) {
                     Piece p = item.Piece;
                     if (item.MoveFlag.HasFlag(MoveFlag.PromotionFlag)) { // 成の場合
-                        // OR-ing with BKing marks the promoted piece: the BKing bit added to the
-                        // piece value gives the promoted form, as the code tables show with black
-                        // promoted pieces following BKing.
-                        p |= Piece.BKing;
+                        p |= Piece.PromotionFlag;
                     }
 
                     // 初めて現れた配置の場合

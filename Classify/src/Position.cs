@@ -212,14 +212,12 @@ namespace Classify
                 }
                 else
                 {
-                    // Promotion is made by OR-ing the BKing bits into the piece code, so the
-                    // encoding relies on those bits marking the promoted form.
                     var piece = move.Piece;
                     // 成りフラグがあった場合
                     if (move.MoveFlag.HasFlag(MoveFlag.PromotionFlag))
                     {
                         //成り駒に変換
-                        piece |= Piece.BKing;
+                        piece |= Piece.PromotionFlag;
                     }
 
                     // The capture must be read before the destination is overwritten, or it would

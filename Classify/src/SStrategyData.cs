@@ -645,40 +645,40 @@ namespace Classify
             {
                 return true;
             }
-            bool isNo = !bgroup.HasFlag(StrategyGroupType.振り飛車) && !wgroup.HasFlag(StrategyGroupType.振り飛車);
+            bool isMatch = !bgroup.HasFlag(StrategyGroupType.振り飛車) && !wgroup.HasFlag(StrategyGroupType.振り飛車);
             // Sub-table items also require that the last move was a bishop leaving its own camp
             // area: rank index 6 or more for black, 2 or less for white.
-            if (isNo && item.Type == StrategyDataType.Sub)
+            if (isMatch && item.Type == StrategyDataType.Sub)
             {
                 if (pos.SideToMove == Color.White)
                 {
-                    isNo = pos.LastMove.Piece == Piece.BBishop && !(pos.LastMove.From.RankOf() < 6);
+                    isMatch = pos.LastMove.Piece == Piece.BBishop && !(pos.LastMove.From.RankOf() < 6);
                 }
                 else
                 {
-                    isNo = pos.LastMove.Piece == Piece.WBishop && !(pos.LastMove.From.RankOf() > 2);
+                    isMatch = pos.LastMove.Piece == Piece.WBishop && !(pos.LastMove.From.RankOf() > 2);
                 }
             }
-            return isNo;
+            return isMatch;
         }
 
         bool CheckYagura(SStrategyItem item, StrategyGroup bgroup, StrategyGroup wgroup, Position pos)
         {
-            bool isNo = false;
+            bool isMatch = false;
             if (item.Side == Side.BLACK)
             {
-                isNo = wgroup.Type == StrategyGroupType.矢倉 && !(pos.BlackKingPos.FileOf() > 4);
+                isMatch = wgroup.Type == StrategyGroupType.矢倉 && !(pos.BlackKingPos.FileOf() > 4);
             }
             else
             {
-                isNo = bgroup.Type == StrategyGroupType.矢倉 && !(pos.WhiteKingPos.FileOf() < 4);
+                isMatch = bgroup.Type == StrategyGroupType.矢倉 && !(pos.WhiteKingPos.FileOf() < 4);
             }
-            return isNo;
+            return isMatch;
         }
 
         bool CheckKaku(SStrategyItem item, StrategyGroup bgroup, StrategyGroup wgroup, Position pos)
         {
-            bool isNo = false;
+            bool isMatch = false;
             if (item.Group == "矢倉")
             {
                 // Once the bishop exchange has happened by this move, a 矢倉 match is ruled out.
@@ -698,19 +698,19 @@ namespace Classify
                     || pos.Board[(int)Square.S8四] == Piece.WBishop || pos.Board[(int)Square.S7三] == Piece.WBishop;
                 if (item.Side == Side.BLACK)
                 {
-                    isNo = isSenteMatch;
+                    isMatch = isSenteMatch;
                 }
                 else if (item.Side == Side.WHITE)
                 {
-                    isNo = isGoteMatch;
+                    isMatch = isGoteMatch;
                 }
                 else
                 {
                     // Items for BOTH sides need both bishops on one of the listed squares.
-                    isNo = isSenteMatch && isGoteMatch;
+                    isMatch = isSenteMatch && isGoteMatch;
                 }
             }
-            return isNo;
+            return isMatch;
         }
 
         // 相振り飛車の確認

@@ -10,7 +10,7 @@ namespace Classify
         private SCastleData castleData;
         private SStrategyData strategyData;
 
-        private OpeningClassify strategyIn;
+        private OpeningClassify openingClassify;
 
         public ShogiClassify()
         {
@@ -72,7 +72,7 @@ namespace Classify
             catch (Exception)
             {
             }
-            this.strategyIn = new OpeningClassify();
+            this.openingClassify = new OpeningClassify();
         }
 
         // 旧戦型判定
@@ -380,16 +380,16 @@ namespace Classify
             StrategyGroup whiteGroupType = StrategyGroup.CheckWhiteGroupType(moveHistory);
 
             this.castleData.ClearUsed();
-            this.strategyIn.ClearUsed();
+            this.openingClassify.ClearUsed();
 
-            this.strategyIn.MoveHistory = moveHistory;
+            this.openingClassify.MoveHistory = moveHistory;
 
             // The replay ends once the move number passes both data sets' MaxNumber, since no
             // pattern can match beyond that.
             foreach (var move in moves)
             {
                 // 早丁寧し
-                if (pos.Number > this.strategyIn.MaxNumber && pos.Number > this.castleData.MaxNumber)
+                if (pos.Number > this.openingClassify.MaxNumber && pos.Number > this.castleData.MaxNumber)
                 {
                     break;
                 }
@@ -416,29 +416,29 @@ namespace Classify
                 }
 
                 // 戦型判定
-                if (pos.Number <= this.strategyIn.MaxNumber)
+                if (pos.Number <= this.openingClassify.MaxNumber)
                 {
-                    var openingPairs = this.strategyIn.Search(blackGroupType, whiteGroupType, pos, curPhysics);
+                    var openingPairs = this.openingClassify.Search(blackGroupType, whiteGroupType, pos, curPhysics);
                     if (openingPairs.Count > 0)
                     {
                         // After DoMove the turn has flipped, so Opp() is the side that just moved.
-                        this.strategyIn.Mark(openingPairs, pos.SideToMove.Opp());
+                        this.openingClassify.Mark(openingPairs, pos.SideToMove.Opp());
 
-                        StrategyGroup search = StrategyGroup.CheckGroupType(this.strategyIn.MarkBlack);
+                        StrategyGroup search = StrategyGroup.CheckGroupType(this.openingClassify.MarkBlack);
                         if (search.Priority >= blackGroupType.Priority)
                         {
                             blackGroupType = search;
                             blackGroupType.Number = pos.Number;
                         }
 
-                        search = StrategyGroup.CheckGroupType(this.strategyIn.MarkWhite);
+                        search = StrategyGroup.CheckGroupType(this.openingClassify.MarkWhite);
                         if (search.Priority >= whiteGroupType.Priority)
                         {
                             whiteGroupType = search;
                             whiteGroupType.Number = pos.Number;
                         }
 
-                        search = StrategyGroup.CheckGroupType(this.strategyIn.MarkGeneral);
+                        search = StrategyGroup.CheckGroupType(this.openingClassify.MarkGeneral);
                         if (search.Priority >= blackGroupType.Priority)
                         {
                             blackGroupType = search;
@@ -454,8 +454,8 @@ namespace Classify
                 }
             }
 
-            this.strategyIn.HandOfGod();
-            this.castleData.Special(this.strategyIn, blackGroupType, whiteGroupType);
+            this.openingClassify.HandOfGod();
+            this.castleData.Special(this.openingClassify, blackGroupType, whiteGroupType);
 
             if (blackGroupType.HasFlag(StrategyGroupType.振り飛車) && whiteGroupType.HasFlag(StrategyGroupType.振り飛車))
             {
@@ -532,7 +532,7 @@ namespace Classify
             var dicStrategy = new Dictionary<string, bool>();
             var dicStrategy2 = new Dictionary<string, bool>();
 
-            foreach (var item in this.strategyIn.MarkGeneral)
+            foreach (var item in this.openingClassify.MarkGeneral)
             {
                 data.Strategy.Add(item.Value.Item.Name);
                 dicStrategy.Add(item.Value.Item.Name, false);
@@ -548,7 +548,7 @@ namespace Classify
                 dicStrategy.Add(opening, false);
             }
 
-            foreach (var item in this.strategyIn.MarkBlack)
+            foreach (var item in this.openingClassify.MarkBlack)
             {
                 if (!dicStrategy.ContainsKey(item.Value.Item.Name))
                 {
@@ -572,7 +572,7 @@ namespace Classify
                 dicStrategy2.Add(opening, false);
             }
 
-            foreach (var item in this.strategyIn.MarkWhite)
+            foreach (var item in this.openingClassify.MarkWhite)
             {
                 if (!dicStrategy2.ContainsKey(item.Value.Item.Name))
                 {

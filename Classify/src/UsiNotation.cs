@@ -84,10 +84,10 @@ namespace Classify
         // 戻り値は文字列の終了文字位置
         protected static int ReadPosition(Position pos, string sfen, int index = 0)
         {
-            // sq is the column within the current row and k is the row, 0 to 8; each '/' moves to
-            // the next row.
-            int sq = 0; // 段内のカーソル0～8
-            int k = 0;
+            // file is the column within the current row and rank is the row, 0 to 8; each '/' moves
+            // to the next row.
+            int file = 0; // 段内のカーソル0～8
+            int rank = 0;
 
             // An empty string keeps the board as it is rather than clearing it.
             if (sfen != string.Empty)
@@ -106,9 +106,9 @@ namespace Classify
                 }
                 if (ch == '/')
                 {
-                    sq = 0;
+                    file = 0;
                     // After the ninth '/' the board section ends even without a space.
-                    if (++k < 9)
+                    if (++rank < 9)
                     {
                         continue;
                     }
@@ -118,16 +118,14 @@ namespace Classify
                 if (ch >= '0' && ch <= '9')
                 {
                     // 空白マスのデータ
-                    sq += ch - '0';
+                    file += ch - '0';
                 }
                 else
                 {
-                    var pieceType = Piece.NoPiece;
+                    var piece = Piece.NoPiece;
                     if (ch == '+')
                     { // 成り駒
-                        // BKing is 8, the same bit as Piece.PromotionFlag, so OR-ing it marks the
-                        // next piece as promoted.
-                        pieceType |= Piece.BKing;
+                        piece |= Piece.PromotionFlag;
                         if (index >= sfen.Length) // 非成り駒がない
                         {
                             break;
@@ -145,27 +143,27 @@ namespace Classify
                     // before the table lookup.
                     if (ch >= 'a' && ch <= 'z')
                     { // 白
-                        pieceType |= Piece.WhiteFlag;
+                        piece |= Piece.WhiteFlag;
                         ch = char.ToUpper((char)ch);
                     }
 
-                    // pieceTypeをセット
+                    // 駒種をセット
                     if (CharToPieceHashtable.TryGetValue((char)ch, out PieceType PT))
                     {
-                        pieceType |= (Piece)PT;
+                        piece |= (Piece)PT;
                     }
                     else
                     {
                         // An unknown letter clears the promotion and colour bits too, so nothing
-                        // is placed and sq does not advance.
-                        pieceType = Piece.NoPiece; // エラー
+                        // is placed and file does not advance.
+                        piece = Piece.NoPiece; // エラー
                     }
 
                     // 有効な駒かを確認
-                    if ((int)pieceType.TypeOf() != 0 && sq < 9)
+                    if (piece.TypeOf() != PieceType.NoPieceType && file < 9)
                     {
-                        pos.SetPiece(sq, k, pieceType);
-                        sq++;
+                        pos.SetPiece(file, rank, piece);
+                        file++;
                     }
                 }
             }
