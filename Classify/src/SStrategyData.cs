@@ -723,7 +723,7 @@ namespace Classify
                 isMatch = pos.LastMove.Piece == Piece.BRook && pos.LastMove.From == Square.S2八
                         && pos.Number < this.MoveHistory.BlackRookTate && pos.BlackKingPos.FileOf() >= pos.LastMove.To.FileOf()
                         && this.BlackKingPos40.FileOf() >= pos.LastMove.To.FileOf() &&
-                        ((pos.Number < this.MoveHistory.BlackCaptureBishop) || (int)this.BlackKingPos40 >= (int)Square.S4一)
+                        ((pos.Number < this.MoveHistory.BlackCaptureBishop) || this.BlackKingPos40.FileOf() >= Square.S4一.FileOf())
                         && bgroup.HasFlag(StrategyGroupType.振り飛車) == false && wgroup.HasFlag(StrategyGroupType.振り飛車);
                 if (isMatch)
                 {
@@ -737,7 +737,7 @@ namespace Classify
                 isMatch = pos.LastMove.Piece == Piece.WRook && pos.LastMove.From == Square.S8二
                         && pos.Number < this.MoveHistory.WhiteRookTate && pos.WhiteKingPos.FileOf() <= pos.LastMove.To.FileOf()
                         && this.WhiteKingPos40.FileOf() <= pos.LastMove.To.FileOf() && 
-                        ((pos.Number < this.MoveHistory.WhiteCaptureBishop) || (int)this.WhiteKingPos40 <= (int)Square.S6一)
+                        ((pos.Number < this.MoveHistory.WhiteCaptureBishop) || this.WhiteKingPos40.FileOf() <= Square.S6一.FileOf())
                         && wgroup.HasFlag(StrategyGroupType.振り飛車) == false && bgroup.HasFlag(StrategyGroupType.振り飛車);
                 if (isMatch)
                 {
