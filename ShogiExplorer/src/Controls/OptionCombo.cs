@@ -9,7 +9,7 @@ namespace ShogiExplorer.Controls
     /// </summary>
     public class OptionCombo : IOption, IOptionCombo
     {
-        private string name;
+        private string currentValue;
 
         /// <summary>
         /// <see cref="IOption.Key"/>
@@ -23,8 +23,8 @@ namespace ShogiExplorer.Controls
         {
             // The stored text is the execution value when entryValues is used, otherwise the
             // display text itself.
-            get { return name; }
-            set { name = (string)value; }
+            get { return currentValue; }
+            set { currentValue = (string)value; }
         }
 
         /// <summary>
@@ -38,11 +38,11 @@ namespace ShogiExplorer.Controls
                 // Reset to a missing DefaultValue.
                 if (entryValues.Count != 0)
                 {
-                    return entryValues.IndexOf(name);
+                    return entryValues.IndexOf(currentValue);
                 }
                 else
                 {
-                    return entrys.IndexOf(name);
+                    return entrys.IndexOf(currentValue);
                 }
             }
             // value must be a valid index into whichever list is in use, or the list throws.
@@ -50,11 +50,11 @@ namespace ShogiExplorer.Controls
             {
                 if (entryValues.Count != 0)
                 {
-                    name = entryValues[value];
+                    currentValue = entryValues[value];
                 }
                 else
                 {
-                    name = entrys[value];
+                    currentValue = entrys[value];
                 }
             }
         }
@@ -69,7 +69,7 @@ namespace ShogiExplorer.Controls
         /// </summary>
         public void Reset()
         {
-            name = DefaultValue;
+            currentValue = DefaultValue;
         }
 
         /// <summary>

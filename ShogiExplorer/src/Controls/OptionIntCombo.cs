@@ -12,7 +12,7 @@ namespace ShogiExplorer.Controls
         /// <summary>
         /// Holds the stored value, not the list position; Index maps between the two.
         /// </summary>
-        private int combo;
+        private int currentValue;
 
         /// <summary>
         /// <see cref="IOption.Key"/>
@@ -24,9 +24,9 @@ namespace ShogiExplorer.Controls
         /// </summary>
         public object Value
         {
-            get { return combo; }
+            get { return currentValue; }
             // Throws if given anything but a boxed int.
-            set { combo = (int)value; }
+            set { currentValue = (int)value; }
         }
 
         /// <summary>
@@ -40,11 +40,11 @@ namespace ShogiExplorer.Controls
             {
                 if (entryValues.Count != 0)
                 {
-                    return entryValues.IndexOf(combo);
+                    return entryValues.IndexOf(currentValue);
                 }
                 else
                 {
-                    return combo;
+                    return currentValue;
                 }
             }
             // With EntryValues set, value must be a valid index or the list throws; e.g. values
@@ -53,11 +53,11 @@ namespace ShogiExplorer.Controls
             {
                 if (entryValues.Count != 0)
                 {
-                    combo = entryValues[value];
+                    currentValue = entryValues[value];
                 }
                 else
                 {
-                    combo = value;
+                    currentValue = value;
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace ShogiExplorer.Controls
         /// </summary>
         public void Reset()
         {
-            combo = DefaultValue;
+            currentValue = DefaultValue;
         }
 
         /// <summary>
