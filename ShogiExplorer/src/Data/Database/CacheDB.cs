@@ -190,7 +190,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-			((IKifuBase)kifuBase).Open(filename);
+			kifuBase.Open(filename);
             this.state = KifuBaseState.IDLE;
         }
         /// <summary>
@@ -203,7 +203,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Open(fileItem);
+            kifuBase.Open(fileItem);
             this.state = KifuBaseState.IDLE;
         }
 
@@ -264,7 +264,7 @@ namespace ShogiExplorer.Data.Database
             // Adding records drops the active search, so Data switches back to the unfiltered
             // view.
             searchParam = null;
-            ((IKifuBase)kifuBase).Add(filename);
+            kifuBase.Add(filename);
 
             return;
         }
@@ -280,7 +280,7 @@ namespace ShogiExplorer.Data.Database
             }
 
             searchParam = null;
-            ((IKifuBase)kifuBase).Add(files);
+            kifuBase.Add(files);
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Remove(no);
+            kifuBase.Remove(no);
         }
         /// <summary>
         /// 棋譜ファイルのパスで棋譜情報を削除する
@@ -320,7 +320,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Remove(filename);
+            kifuBase.Remove(filename);
         }
         public void Remove(IKifuData kifudata)
         {
@@ -328,15 +328,15 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Remove(kifudata);
+            kifuBase.Remove(kifudata);
         }
-        public void Remove(IEnumerable<IKifuData> ids)
+        public void Remove(IEnumerable<IKifuData> data)
         {
             if (this.State != KifuBaseState.IDLE)
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Remove(ids);
+            kifuBase.Remove(data);
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Load(notation, no, quick);
+            kifuBase.Load(notation, no, quick);
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Load(notation, filename, quick);
+            kifuBase.Load(notation, filename, quick);
         }
         /// <summary>
         /// 棋譜をSNotationにロードする
@@ -377,7 +377,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Load(notation, kifudata, quick);
+            kifuBase.Load(notation, kifudata, quick);
         }
         public string Load(IKifuData kifudata)
         {
@@ -385,7 +385,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return string.Empty;
             }
-            return ((IKifuBase)kifuBase).Load(kifudata);
+            return kifuBase.Load(kifudata);
         }
         /// <summary>
         /// 棋譜ファイルを書き込む
@@ -398,7 +398,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Export(destfilename, no);
+            kifuBase.Export(destfilename, no);
         }
         /// <summary>
         /// 棋譜ファイルを書き込む
@@ -411,7 +411,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Export(destfilename, srcfilename);
+            kifuBase.Export(destfilename, srcfilename);
         }
         /// <summary>
         /// 棋譜ファイルを書き込む
@@ -424,7 +424,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Export(destfilename, kifudata);
+            kifuBase.Export(destfilename, kifudata);
         }
         public void Export(string folder, IEnumerable<IKifuData> data)
         {
@@ -432,7 +432,7 @@ namespace ShogiExplorer.Data.Database
             {
                 return;
             }
-            ((IKifuBase)kifuBase).Export(folder, data);
+            kifuBase.Export(folder, data);
         }
         /// <summary>
         /// 棋譜ファイルを書き込む

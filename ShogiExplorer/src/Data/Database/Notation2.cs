@@ -142,7 +142,7 @@ namespace ShogiExplorer.Data.Database
                 {
                     // Type 3 holds the player's opening, which BlackOpening returns, so it is left
                     // out here.
-                    if (x.PlayerId == BlackPlayerId && x.Type != 3)
+                    if (x.PlayerId == BlackPlayerId && x.Type != (int)TagType.Opening)
                     {
                         if (!string.IsNullOrEmpty(ret))
                         {
@@ -173,7 +173,7 @@ namespace ShogiExplorer.Data.Database
                 string ret = string.Empty;
                 foreach (var x in TagList)
                 {
-                    if (x.PlayerId == WhitePlayerId && x.Type != 3)
+                    if (x.PlayerId == WhitePlayerId && x.Type != (int)TagType.Opening)
                     {
                         if (!string.IsNullOrEmpty(ret))
                         {
@@ -226,7 +226,7 @@ namespace ShogiExplorer.Data.Database
                 // ignored.
                 foreach (var tag in TagList)
                 {
-                    if (tag.PlayerId == BlackPlayerId && tag.Type == 3)
+                    if (tag.PlayerId == BlackPlayerId && tag.Type == (int)TagType.Opening)
                     {
                         return tag.Text;
                     }
@@ -252,7 +252,7 @@ namespace ShogiExplorer.Data.Database
                 blackTagList = new List<string>();
                 foreach (var tag in TagList)
                 {
-                    if (tag.PlayerId == BlackPlayerId && tag.Type != 3)
+                    if (tag.PlayerId == BlackPlayerId && tag.Type != (int)TagType.Opening)
                     {
                         blackTagList.Add(tag.Text);
                     }
@@ -272,7 +272,7 @@ namespace ShogiExplorer.Data.Database
                 MakeTagList();
                 foreach (var tag in TagList)
                 {
-                    if (tag.PlayerId == WhitePlayerId && tag.Type == 3)
+                    if (tag.PlayerId == WhitePlayerId && tag.Type == (int)TagType.Opening)
                     {
                         return tag.Text;
                     }
@@ -297,7 +297,7 @@ namespace ShogiExplorer.Data.Database
                 whiteTagList = new List<string>();
                 foreach (var tag in TagList)
                 {
-                    if (tag.PlayerId == WhitePlayerId && tag.Type != 3)
+                    if (tag.PlayerId == WhitePlayerId && tag.Type != (int)TagType.Opening)
                     {
                         whiteTagList.Add(tag.Text);
                     }

@@ -54,7 +54,7 @@ namespace ShogiExplorer.Data.Database
             // Flags are only written to a new DB in Create. Open replaces metaData with the stored
             // row, so the DB's own flags decide which tables are used.
             dbflags = flag;
-            metaData.Id = 1;
+            metaData.Id = MetaData.MetaId;
             metaData.Version = Version;
             metaData.Description = string.Empty;
             metaData.Flags = (int)dbflags;
@@ -261,7 +261,7 @@ namespace ShogiExplorer.Data.Database
             try
             {
                 // メタデータ取得
-                var list = connection.Query<MetaData>("select * from MetaData where Id = ?", 1);
+                var list = connection.Query<MetaData>("select * from MetaData where Id = ?", MetaData.MetaId);
                 // A DB without a metadata row keeps the constructor's defaults, including its
                 // flags.
                 if (list.Count != 0)
@@ -766,10 +766,10 @@ namespace ShogiExplorer.Data.Database
             record.Mark = mark;
             connection.Update(record);
 
-            var index = kifudataList.Find(n => n.No == data.No);
-            if (index != null)
+            var item = kifudataList.Find(n => n.No == data.No);
+            if (item != null)
             {
-                index.Mark = mark;
+                item.Mark = mark;
             }
         }
 
@@ -991,8 +991,8 @@ namespace ShogiExplorer.Data.Database
             string playerQuery = string.Empty;
             // An unknown name gives -1. No player has Id -1, so a filter on it matches no games
             // instead of being ignored.
-            var blackId = string.IsNullOrEmpty(param.BlackName) ? -1 : PlayerIdFromName(param.BlackName);
-            var whiteId = string.IsNullOrEmpty(param.WhiteName) ? -1 : PlayerIdFromName(param.WhiteName);
+            var blackId = string.IsNullOrEmpty(param.BlackName) ? Player.InvalidPlayerID : PlayerIdFromName(param.BlackName);
+            var whiteId = string.IsNullOrEmpty(param.WhiteName) ? Player.InvalidPlayerID : PlayerIdFromName(param.WhiteName);
             if (param.IgnoreColor)
             {
                 if (string.IsNullOrEmpty(param.BlackName) == false && string.IsNullOrEmpty(param.WhiteName) == false)
@@ -1194,9 +1194,9 @@ namespace ShogiExplorer.Data.Database
             // 勝敗
             if (string.IsNullOrEmpty(param.Result) == false)
             {
-                var handicapQuery = "n.Result = ?";
+                var resultQuery = "n.Result = ?";
                 args.Add(param.Result);
-                ret = where_add(ret, handicapQuery);
+                ret = where_add(ret, resultQuery);
             }
 
             return ret;
@@ -1404,7 +1404,7 @@ namespace ShogiExplorer.Data.Database
                 }
                 else
                 {
-                    return -1;
+                    return Player.InvalidPlayerID;
                 }
             }
             else
