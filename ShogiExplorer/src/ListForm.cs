@@ -770,7 +770,7 @@ namespace ShogiExplorer
         private void kifuListView_ItemClick(object sender, CustomListViewItemClickArgs e)
         {
             // チェックボタンをクリックした時のみ
-            if (e.AreaNo == 0 && kifuListViewAdapter.GetItem(e.No) is IKifuData kifuData)
+            if (e.AreaNo == KifuInfoControl.KifuInfoControlMarkId && kifuListViewAdapter.GetItem(e.No) is IKifuData kifuData)
             {
                 presenter.Mark(kifuData, !kifuData.Mark);
             }

@@ -755,8 +755,7 @@ namespace ShogiExplorer
             switch (e.Command)
             {
                 case ControlPanelCommand.First:
-                    // The index -1 here stands for jumping to the last move, and the index 0 above
-                    // stands for the first move.
+                    // A jump to 0 goes to the first move, and Last below jumps to -1, the last move.
                     presenter.NotationEdit(new NotationEditEventArgs(NotationEventId.Jump, 0));
                     break;
                 case ControlPanelCommand.Rewind:
@@ -866,7 +865,7 @@ namespace ShogiExplorer
         {
             // Only a click in area 0 of a row toggles its mark. Clicks in other areas leave marks
             // alone.
-            if (e.AreaNo != 0)
+            if (e.AreaNo != KifuInfoControl.KifuInfoControlMarkId)
             {
                 return;
             }

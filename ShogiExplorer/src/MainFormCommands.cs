@@ -50,23 +50,22 @@ namespace ShogiExplorer
             propertyToolStripMenuItem.Tag = CmdNo.DatabaseProperty;
             kifuCopyToolStripMenuItem.Tag = CmdNo.KifuCopy;
             
-            // The layout Tag numbers are cast to FileViewLayout in largeIconMenuItem_Click, so 0
-            // to 2 must match the enum's values.
-            layoutLargeIconMenuItem.Tag = 0;
-            layoutSmallIconMenuItem.Tag = 1;
-            layoutDetailsMenuItem.Tag = 2;
+            // The layout Tags are cast back to FileViewLayout in largeIconMenuItem_Click.
+            layoutLargeIconMenuItem.Tag = (int)FileViewLayout.LargeIcon;
+            layoutSmallIconMenuItem.Tag = (int)FileViewLayout.SmallIcon;
+            layoutDetailsMenuItem.Tag = (int)FileViewLayout.Details;
 
-            // The sort Tags are cast to KifuSort and must match its values. The order items use
-            // 100 and 101 so that one enum can hold sort keys and sort directions apart, which
-            // lets MenuUtil.MultiCheck tell the two groups apart.
-            sortNoneToolStripMenuItem.Tag = 0;
-            sortNumberToolStripMenuItem.Tag = 1;
-            sortDateToolStripMenuItem.Tag = 2;
-            sortBlackNameToolStripMenuItem.Tag = 3;
-            sortWhiteNameToolStripMenuItem.Tag = 4;
-            sortOpningToolStripMenuItem.Tag = 5;
-            ascendingOrderToolStripMenuItem.Tag = 100;
-            descendingOrderToolStripMenuItem.Tag = 101;
+            // The sort Tags are cast back to KifuSort. The order items' values start at 100 so
+            // that one enum can hold sort keys and sort directions apart, which lets
+            // MenuUtil.MultiCheck tell the two groups apart.
+            sortNoneToolStripMenuItem.Tag = (int)KifuSort.None;
+            sortNumberToolStripMenuItem.Tag = (int)KifuSort.Number;
+            sortDateToolStripMenuItem.Tag = (int)KifuSort.Date;
+            sortBlackNameToolStripMenuItem.Tag = (int)KifuSort.BlackName;
+            sortWhiteNameToolStripMenuItem.Tag = (int)KifuSort.WhiteName;
+            sortOpningToolStripMenuItem.Tag = (int)KifuSort.Opning;
+            ascendingOrderToolStripMenuItem.Tag = (int)KifuSort.AscendingOrder;
+            descendingOrderToolStripMenuItem.Tag = (int)KifuSort.DescendingOrder;
 
             newDBButton.Tag=CmdNo.DatabaseNew;
             openDBButton.Tag=CmdNo.DatabaseOpen;

@@ -77,7 +77,7 @@ namespace ShogiExplorer
             foreach (ToolStripItem item in items)
             {
                 ToolStripMenuItem menuItem = item as ToolStripMenuItem;
-                if (menuItem != null && menuItem.Tag is int && ((int)menuItem.Tag >= 100) == order)
+                if (menuItem != null && menuItem.Tag is int && ((int)menuItem.Tag >= (int)Setting.KifuSort.AscendingOrder) == order)
                 {
                     menuItem.Checked = (int)menuItem.Tag == value;
                 }

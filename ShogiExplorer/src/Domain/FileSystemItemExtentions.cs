@@ -98,7 +98,7 @@ namespace ShogiExplorer.Domain
             }
             else if (fitem.IsOpenFolder)
             {
-                tag = fitem as IFileSystemItem;
+                tag = fitem;
             }
 
             return tag;
@@ -137,7 +137,7 @@ namespace ShogiExplorer.Domain
                 // Loads children before searching. Loading zip and kdb files lets a database file
                 // be matched as a path segment, as long as it appears in SubFolders.
                 fitem.GetSubFolders();
-                fitem.GetFiles("*.zip;*.kdb");
+                fitem.GetFiles(KifuBaseExts.DBExts);
                 // Builds the full path so far for the path match in Search, with a name match as
                 // the fallback.
                 ParsingName += Path.DirectorySeparatorChar + folders[i];

@@ -353,14 +353,14 @@ namespace ShogiExplorer.Presenters
 		public object GetFileObject(object selected)
 		{
 			// 扱えるデータの方が渡ってきたならば実体を返す
-			IFileSystemItem ftest = selected as IFileSystemItem;
-			if (ftest == null)
+			IFileSystemItem item = selected as IFileSystemItem;
+			if (item == null)
 			{
 				// 指定がなければカレントフォルダを開く
-				ftest = fileMng.CurrentNode;
+				item = fileMng.CurrentNode;
 			}
 
-			return ftest.GetListFormObject();
+			return item.GetListFormObject();
 		}
 
 		/// <summary>
