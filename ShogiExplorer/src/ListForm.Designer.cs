@@ -539,7 +539,7 @@ namespace ShogiExplorer
             this.cancelButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
             this.cancelButton.UseVisualStyleBackColor = false;
             this.cancelButton.Visible = false;
-            this.cancelButton.Click += new System.EventHandler(this.myButton1_Click);
+            this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
             // 
             // ListForm
             // 

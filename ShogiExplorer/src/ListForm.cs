@@ -991,7 +991,7 @@ namespace ShogiExplorer
             movesListView1.Height = previewSplitter.Panel2.Height - movesListView1.Top;
         }
 
-        private void myButton1_Click(object sender, EventArgs e)
+        private void cancelButton_Click(object sender, EventArgs e)
         {
             presenter.Refresh();
         }

@@ -548,7 +548,7 @@ namespace ShogiExplorer
         /// The moves list fills the space below the control panel. The panel sits at the top of
         /// this area and is not moved.
         /// </summary>
-        private void splitContainer1_Panel2_Resize(object sender, EventArgs e)
+        private void previewSplitContainer_Panel2_Resize(object sender, EventArgs e)
         {
             this.movesListView1.Top = this.controlPanel1.Height;
             this.movesListView1.Width = this.previewSplitContainer.Panel2.Width;

@@ -648,7 +648,7 @@ namespace ShogiExplorer
             // 
             this.previewSplitContainer.Panel2.Controls.Add(this.movesListView1);
             this.previewSplitContainer.Panel2.Controls.Add(this.controlPanel1);
-            this.previewSplitContainer.Panel2.Resize += new System.EventHandler(this.splitContainer1_Panel2_Resize);
+            this.previewSplitContainer.Panel2.Resize += new System.EventHandler(this.previewSplitContainer_Panel2_Resize);
             this.previewSplitContainer.Size = new System.Drawing.Size(310, 645);
             this.previewSplitContainer.SplitterDistance = 261;
             this.previewSplitContainer.TabIndex = 1;

@@ -445,7 +445,7 @@ namespace ShogiExplorer.Dialogs {
             }
         }
 
-        private void blackTextBox_MouseDown(object sender, MouseEventArgs e) {
+        private void tagTextBox_MouseDown(object sender, MouseEventArgs e) {
             // A right-click on a tag text box releases mouse capture on that box.
             if (e.Button == MouseButtons.Right) {
                 ((Control)sender).Capture = false;
@@ -798,7 +798,7 @@ namespace ShogiExplorer.Dialogs {
             this.tagTextBox4.Name = "tagTextBox4";
             this.tagTextBox4.Size = new System.Drawing.Size(211, 25);
             this.tagTextBox4.TabIndex = 26;
-            this.tagTextBox4.MouseDown += new System.Windows.Forms.MouseEventHandler(this.blackTextBox_MouseDown);
+            this.tagTextBox4.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tagTextBox_MouseDown);
             // 
             // tagsContextMenuStrip
             // 
@@ -816,7 +816,7 @@ namespace ShogiExplorer.Dialogs {
             this.tagTextBox3.Name = "tagTextBox3";
             this.tagTextBox3.Size = new System.Drawing.Size(211, 25);
             this.tagTextBox3.TabIndex = 24;
-            this.tagTextBox3.MouseDown += new System.Windows.Forms.MouseEventHandler(this.blackTextBox_MouseDown);
+            this.tagTextBox3.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tagTextBox_MouseDown);
             // 
             // tagTextBox2
             // 
@@ -827,7 +827,7 @@ namespace ShogiExplorer.Dialogs {
             this.tagTextBox2.Name = "tagTextBox2";
             this.tagTextBox2.Size = new System.Drawing.Size(211, 25);
             this.tagTextBox2.TabIndex = 22;
-            this.tagTextBox2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.blackTextBox_MouseDown);
+            this.tagTextBox2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tagTextBox_MouseDown);
             // 
             // opningComboBox
             // 
@@ -919,7 +919,7 @@ namespace ShogiExplorer.Dialogs {
             this.tagTextBox1.Name = "tagTextBox1";
             this.tagTextBox1.Size = new System.Drawing.Size(211, 25);
             this.tagTextBox1.TabIndex = 20;
-            this.tagTextBox1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.blackTextBox_MouseDown);
+            this.tagTextBox1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tagTextBox_MouseDown);
             // 
             // label5
             // 
