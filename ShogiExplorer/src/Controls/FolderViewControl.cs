@@ -93,9 +93,9 @@ namespace ShogiExplorer.Controls
                 // 96 DPI is the baseline; at 144 DPI the scale is 1.5, so a height of 16 becomes
                 // 24. Each call multiplies the current height again, so calling twice scales
                 // twice.
-                float dpiScale = (float)graphics.DpiY / 96;
+                float dpiScale = graphics.DpiY / 96;
 
-                ItemHeight = (int)((float)ItemHeight * dpiScale);
+                ItemHeight = (int)(ItemHeight * dpiScale);
             }
         }
 

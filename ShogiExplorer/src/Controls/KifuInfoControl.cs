@@ -571,7 +571,7 @@ namespace ShogiExplorer.Controls
 			this.scaleWidth = this.Font.Height / defaultFontSize * g.DpiX / 96;
 			// Vertical scale follows only the control's height against the height captured in the
 			// constructor. For example, 114 / 76 = 1.5, so WhiteLabelRect's Y of 40 becomes 60.
-			this.scaleHeight = (float)(this.Height) / (float)(defaultHeight);
+			this.scaleHeight = (float)this.Height / defaultHeight;
 
 			// 名前フォント用（～12用）
 			float nameFontScale = this.Font.Height / defaultFontSize;

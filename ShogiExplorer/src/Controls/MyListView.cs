@@ -947,10 +947,9 @@ namespace ShogiExplorer.Controls
             if (e.Button == MouseButtons.Left)
             {
                 //左ボタンクリック
-                Keys keys = ModifierKeys;
                 // The switch matches the exact modifier set, so Shift+Ctrl falls through to a
                 // plain single selection.
-                switch (keys)
+                switch (ModifierKeys)
                 {
                     case Keys.Shift:
                         if (SelectedIndices.Count == 0)

@@ -29,7 +29,7 @@ namespace ShogiExplorer.Controls
 			this.TabStop = false;
 			this.MinimumSize = new Size(0, DefalutHeight);
 		}
-		#region тад
+		#region スタイル
 		[Category("My Style")]
 		[DefaultValue(MyStyle.Light)]
 		public MyStyle Style

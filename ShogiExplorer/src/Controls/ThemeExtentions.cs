@@ -41,7 +41,7 @@ namespace ShogiExplorer.Controls
                     else if (v.StartsWith("Dark"))
                         color = ThemeColor.Dark.GetColor(v.Substring(4));
                     else if (theme != null)
-                        color = theme.Colors.GetColor((string)_value);
+                        color = theme.Colors.GetColor(v);
                 }
             }
             else if (_value is Color)
