@@ -212,8 +212,8 @@ namespace ShogiBoard.Controls
 		{
 			if (!InnerRect.Contains(x, y))
 			{
-				// 81 means "no square".
-				return 81;
+				// NSQUARE means "no square".
+				return Square.NSQUARE;
 			}
 
 			// Example: x = 200 gives (200-104)/62 = file 1.
@@ -222,11 +222,11 @@ namespace ShogiBoard.Controls
 
 			if (rank < 0 || rank >= 9)
 			{
-				return 81;
+				return Square.NSQUARE;
 			}
 			if (file < 0 || file >= 9)
 			{
-				return 81;
+				return Square.NSQUARE;
 			}
 			if (reverse)
 			{
@@ -416,7 +416,7 @@ namespace ShogiBoard.Controls
 		{
 			// Values from 81 up encode hand pieces. 81 plus a Piece value up to WKY is used
 			// directly. Higher values drop a further 8 and become a White piece of that type.
-			if (square < 81)
+			if (square < Square.NSQUARE)
 			{
 				// 盤上
 				return GetSquqreRect(square);
@@ -424,7 +424,7 @@ namespace ShogiBoard.Controls
 			else
 			{
 				// 持ち駒
-				square -= 81;
+				square -= Square.NSQUARE;
 				Piece p;
 				if (square <= (int)Piece.WKY)
 				{

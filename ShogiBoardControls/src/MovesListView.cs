@@ -467,7 +467,7 @@ namespace ShogiBoard.Controls
 		/// </summary>
 		private ListViewItem BottomItem()
 		{
-			var first = TopItem;
+			var last = TopItem;
 			for (int i = TopItem.Index + 1; i < Items.Count; i++)
 			{
 				if (ClientRectangle.Top > Items[i].Bounds.Top)
@@ -478,9 +478,9 @@ namespace ShogiBoard.Controls
 				{
 					break;
 				}
-				first = Items[i];
+				last = Items[i];
 			}
-			return first;
+			return last;
 		}
 
 		private void ChangeBackColorOfMoveListView(int index)

@@ -1366,7 +1366,7 @@ namespace ShogiBoard.Controls
 		/// </summary>
 		void DrawPieces()
 		{
-			for (int from = 0; from < 81; from++)
+			for (int from = 0; from < Square.NSQUARE; from++)
 			{
 				// Reads the display copy, which can differ from notation.Position while an
 				// animation runs.
@@ -2058,8 +2058,8 @@ namespace ShogiBoard.Controls
 			if (e.Button == MouseButtons.Left)
 			{
 				int square;
-				// 81 means the point is not on any of the 81 squares (0..80).
-				if ((square = boardCoord.GetBoardPos(modelPos.X, modelPos.Y)) != 81)
+				// NSQUARE means the point is not on any of the 81 squares (0..80).
+				if ((square = boardCoord.GetBoardPos(modelPos.X, modelPos.Y)) != Square.NSQUARE)
 				{
 					// 盤上の駒
 					if (!op.IsMoving())
@@ -2176,7 +2176,7 @@ namespace ShogiBoard.Controls
 			if (e.Button == MouseButtons.Left)
 			{
 				int square;
-				if ((square = boardCoord.GetBoardPos(modelPos.X, modelPos.Y)) != 81)
+				if ((square = boardCoord.GetBoardPos(modelPos.X, modelPos.Y)) != Square.NSQUARE)
 				{
 					// 盤上の駒
 					if (!op.IsMoving())
@@ -2301,14 +2301,14 @@ namespace ShogiBoard.Controls
 					Point point = boardgr.ModelPosFromScreenPos(e.X, e.Y);
 					int square = boardCoord.GetBoardPos(point.X, point.Y);
 
-					if (square != 81)
+					if (square != Square.NSQUARE)
 					{
 						Piece piece = notation.Position.GetPiece(square);
 						if (piece.TypeOf() == PieceType.OU)
 						{
 							// A king changes owner only when the other side has no king on the
-							// board; SearchPiece returns 81 when the piece is not found.
-							if (position.SearchPiece(piece.Opp()) == 81)
+							// board; SearchPiece returns NSQUARE when the piece is not found.
+							if (position.SearchPiece(piece.Opp()) == Square.NSQUARE)
 							{
 								// 相手の玉がなければ対象を切り替える
 								piece = piece.Opp();
@@ -2541,7 +2541,7 @@ namespace ShogiBoard.Controls
 					if (area != BoardArea.BOX)
 					{
 						// 移動先が盤外（駒台）
-						if (squareId == 81)
+						if (squareId == Square.NSQUARE)
 						{
 							// 王は置けない
 							if (op.Piece.TypeOf() == PieceType.OU)
@@ -2609,7 +2609,7 @@ namespace ShogiBoard.Controls
 						// and black otherwise, whatever its owner before.
 						if (piece.TypeOf() == PieceType.OU)
 						{
-							if (notation.Position.SearchPiece(Piece.WOU) == 81)
+							if (notation.Position.SearchPiece(Piece.WOU) == Square.NSQUARE)
 							{
 								piece = Piece.WOU;
 							}
