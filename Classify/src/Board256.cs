@@ -104,7 +104,7 @@ namespace Classify {
                     // Board codes are prefix-free when read bit by bit from the low end: every
                     // empty square costs 1 bit and every piece starts with a 1 bit.
                     var code = CodeFromPiece[(int)piece];
-                    stream.Write((int)code.Bits, (uint)code.Code);
+                    stream.Write(code.Bits, code.Code);
                 }
             }
 
@@ -117,7 +117,7 @@ namespace Classify {
                         // code length plus 1. That matches the decode table, where white codes are
                         // the black codes with an extra high bit set, for example a pawn is 2/3
                         // for black and 6/3 for white.
-                        stream.Write(code.Bits, (uint)code.Code);
+                        stream.Write(code.Bits, code.Code);
                         stream.Write(1, 0); // BWFlag
                     }
                 }
@@ -128,7 +128,7 @@ namespace Classify {
                 if (pos.WhiteHand[i] != 0) {
                     var code = CodeFromPieceType[i];
                     for (int j = 0; j < pos.WhiteHand[i]; j++) {
-                        stream.Write(code.Bits, (uint)code.Code);
+                        stream.Write(code.Bits, code.Code);
                         stream.Write(1, 1); // BWFlag
                     }
                 }

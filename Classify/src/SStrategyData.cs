@@ -511,7 +511,7 @@ namespace Classify
                 if (item.Side == Side.BLACK)
                 {
                     isIbisya = pos.LastMove.Piece == Piece.BRook
-                        && ((int)pos.LastMove.From == (int)Square.S3六 || (int)pos.LastMove.From == (int)Square.S2六)
+                        && (pos.LastMove.From == Square.S3六 || pos.LastMove.From == Square.S2六)
                         && bgroup.Type != StrategyGroupType.袖飛車
                         && bgroup.Type != StrategyGroupType.右四間飛車
                         && bgroup.Type != StrategyGroupType.陽動振飛車
@@ -521,7 +521,7 @@ namespace Classify
                 else
                 {
                     isIbisya = pos.LastMove.Piece == Piece.WRook
-                        && ((int)pos.LastMove.From == (int)Square.S7四 || (int)pos.LastMove.From == (int)Square.S8四)
+                        && (pos.LastMove.From == Square.S7四 || pos.LastMove.From == Square.S8四)
                         && wgroup.Type != StrategyGroupType.袖飛車
                         && wgroup.Type != StrategyGroupType.右四間飛車
                         && wgroup.Type != StrategyGroupType.陽動振飛車

@@ -89,11 +89,11 @@ namespace Classify
 								string str = strs[4];
 								if (str== "先手" || str == "Black" || str =="▲")
 								{
-									item.Side = 0;
+									item.Side = Side.BLACK;
 								}
 								else if (str == "後手" || str == "White" || str == "△")
 								{
-									item.Side = 1;
+									item.Side = Side.WHITE;
 								}
 								else if (str == "General" || str == "G" || strs[4] == string.Empty)
 								{
@@ -101,9 +101,9 @@ namespace Classify
 								}
 								else
 								{
-									// Any side text not recognised becomes 2, which below means
+									// Any side text not recognised becomes BOTH, which below means
 									// the pattern is stored twice, once for each player.
-									item.Side = 2;
+									item.Side = Side.BOTH;
 								}
 							}
 							
@@ -140,19 +140,19 @@ namespace Classify
 							UsiNotation.LoadPosition(pos, sfen);
 							
 							item.Usi = sfen;
-							// A side-2 pattern is stored as a black entry plus a white entry built
+							// A BOTH pattern is stored as a black entry plus a white entry built
 							// from the reversed position, so one CSV line yields two items; full
-							// positions are not split this way and keep side 2.
-							if (item.Side == 2 && item.Type != StrategyDataType.Sfen)
+							// positions are not split this way and keep side BOTH.
+							if (item.Side == Side.BOTH && item.Type != StrategyDataType.Sfen)
 							{
-								item.Side = 0;
+								item.Side = Side.BLACK;
 								StrategyItems.Add(item);
 
 								// The copy constructor carries over every field, so only Side and
 								// Usi need to differ on the reversed entry.
 								StrategyItem item_reverse = new StrategyItem(item);
 								pos.Reverse();
-								item_reverse.Side = 1;
+								item_reverse.Side = Side.WHITE;
 								item_reverse.Usi = UsiNotation.PositionToString(pos, pos.Number);
 								StrategyItems.Add(item_reverse);
 							}

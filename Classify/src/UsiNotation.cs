@@ -228,9 +228,9 @@ namespace Classify
                         }
                     }
                 }
-                if (CharToPieceHashtable.TryGetValue(char.ToUpper((char)ch), out PieceType PT))
+                if (CharToPieceHashtable.TryGetValue(char.ToUpper(ch), out PieceType PT))
                 {
-                    if (char.IsUpper((char)ch))
+                    if (char.IsUpper(ch))
                     { // black
                         // Assignment, not addition, so a letter that appears twice keeps the last
                         // count.
