@@ -576,10 +576,9 @@ namespace ShogiExplorer.Data.Database
                 throw new FileNotFoundException();
             }
 
-            string usiNotation;
             // The stored USI text is the default result; the original data or file only replaces
             // it when it loads without error.
-            usiNotation = record.UsiNotation;
+            string text = record.UsiNotation;
             if (metaData.HasFlags(NotationDBFlags.IncludeOriginal))
             {
                 var data = OriginalDataFromId(kifuData.No);
@@ -589,7 +588,7 @@ namespace ShogiExplorer.Data.Database
                     {
                         try
                         {
-                            usiNotation = KifuLoader.Load(stream, record.FileName);
+                            text = KifuLoader.Load(stream, record.FileName);
                         }
                         catch
                         {
@@ -603,14 +602,14 @@ namespace ShogiExplorer.Data.Database
                 var filename = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), record.FileName));
                 try
                 {
-                    usiNotation = KifuLoader.Load(filename);
+                    text = KifuLoader.Load(filename);
                 }
                 catch
                 {
                 }
             }
 
-            return usiNotation;
+            return text;
         }
 
         /// <summary>
