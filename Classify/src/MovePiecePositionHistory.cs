@@ -128,7 +128,6 @@ namespace Classify {
             history.Clear();
             for(var sq = Square.SQ_91; sq < Square.Nb; sq++) {
                 if(pos.Board[(int)sq] != Piece.NoPiece) {
-                    // The history is cleared above, so Dictionary.Add starts from an empty history.
                     history.Add(new PiecePos(sq, pos.Board[(int)sq]), 0);
                 }
             }
