@@ -34,6 +34,9 @@ namespace ShogiExplorer.Tests
             Assert.Equal("四間飛車", data.WhiteOpening);
             Assert.Equal(new[] { "舟囲い" }, data.BlackCastle);
             Assert.Equal(new[] { "美濃囲い" }, data.WhiteCastle);
+
+            // a move whose origin is mistyped ends the record there
+            Assert.Equal("四間飛車", Classifying(Shiken + " 6I5h").Opening);
         }
 
         [Fact]

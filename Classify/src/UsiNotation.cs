@@ -339,8 +339,11 @@ namespace Classify
                     ret.MoveFlag = MoveFlag.Move;
                     int file = FileFromChar(str[0]);
                     int rank = RankFromChar(str[1]);
-                    // The from square is not range-checked; only the destination is checked before
-                    // the move is rejected.
+                    if (file < 0 || rank < 0)
+                    {
+                        ret.MoveFlag = MoveFlag.None;
+                        return ret;
+                    }
                     ret.From = SquareExtensions.MakeSquare(file, rank);
                     file = FileFromChar(str[2]);
                     rank = RankFromChar(str[3]);
