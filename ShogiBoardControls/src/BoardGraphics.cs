@@ -362,10 +362,11 @@ namespace ShogiBoard.Controls
         }
 
         // モデル座標を画面座標に変換する
-        public void ModelPosToScreenPos(Point pos)
+        public Point ModelPosToScreenPos(Point pos)
         {
-            pos.X = (int)((pos.X + offset_x) * scale);
-            pos.Y = (int)((pos.Y + offset_y) * scale);
+            pos.X = (int)(pos.X * scale + offset_x);
+            pos.Y = (int)(pos.Y * scale + offset_y);
+            return pos;
         }
 
         // 矢印を描画する
