@@ -42,6 +42,16 @@ namespace ShogiExplorer.Tests
             second.SelectAll();
             Assert.Equal(new[] { "田中次郎", "佐藤一郎", "山田太郎" }, second.Data.Select(k => k.BlackName));
             second.Close();
+
+            // while games are being added to the folder, a remove is refused
+            var more = Path.Combine(dir, "more.kif");
+            File.Copy(Path.Combine(Data, "game1.kif"), more);
+            int added = 0;
+            fm.AddCallback += (s, e) => added += e.Progress == 100 ? 1 : 0;
+            fm.DatabaseAdd(new[] { more });
+            Assert.Equal(ErrorNo.Processing, Assert.Throws<ErrorException>(() => fm.DatabaseRemove(fm.KifuList.ToList())).ErrorNo);
+            ctx.RunUntil(() => added == 1);
+            Assert.Equal(4, fm.KifuList.Count);
             fm.Destory();
         }
 
@@ -113,6 +123,15 @@ namespace ShogiExplorer.Tests
             var dest = Path.Combine(dir, "out.kif");
             fm.DatabaseExport(dest, fm.KifuList[0]);
             Assert.Equal(File.ReadAllBytes(Path.Combine(Data, "game1.kif")), File.ReadAllBytes(dest));
+
+            // the same game added again after its file lost a line is kept as the file now is
+            var edited = Path.Combine(games, "game1.kif");
+            var sjis = System.Text.Encoding.GetEncoding(932);
+            File.WriteAllLines(edited, File.ReadAllLines(edited, sjis).Where(l => !l.StartsWith("まで")), sjis);
+            fm.DatabaseAdd(new[] { edited });
+            ctx.RunUntil(() => added == 2);
+            fm.DatabaseExport(dest, fm.KifuList.Single(k => k.BlackName == "山田太郎"));
+            Assert.Equal(File.ReadAllBytes(edited), File.ReadAllBytes(dest));
             fm.Destory();
         }
 

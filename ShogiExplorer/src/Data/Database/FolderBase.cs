@@ -291,13 +291,12 @@ namespace ShogiExplorer.Data.Database
         /// <param name="files">ファイルのリスト</param>
         public void Add(IList<string> files)
         {
-            // State is left at IDLE while the add runs. A later Add, Remove or Export can
-            // therefore start while this thread is still working.
             if (state != KifuBaseState.IDLE)
                 return;
 
             progress = 0;
             is_cancel = false;
+            state = KifuBaseState.ADD;
 
             // The list is copied so the caller can modify its own list while the worker iterates.
             List<string> files_ = new List<string>(files);
@@ -329,6 +328,7 @@ namespace ShogiExplorer.Data.Database
                 }
             }
 
+            state = KifuBaseState.ADD;
             workder_tread = new Thread(add_thread);
             workder_tread.Start(list);
         }

@@ -34,10 +34,6 @@ namespace ShogiExplorer.Data.Database
         {
             using (FileStream input = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
-              // Only compresses when the file is larger than the size already stored, so an equal
-              // or smaller file leaves Data unchanged.
-              if (this.Size < input.Length)
-              {
               	using (MemoryStream output = new MemoryStream())
               	{
 					using (GZipStream sw = new GZipStream(output, CompressionMode.Compress))
@@ -53,7 +49,6 @@ namespace ShogiExplorer.Data.Database
 						this.Size = (int)input.Length;
 					}
 				}
-			  }
             }
         }
 
